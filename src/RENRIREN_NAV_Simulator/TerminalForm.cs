@@ -1234,6 +1234,5 @@ namespace RENRIREN_NAV_Simulator
             }
         }
 
-        private delegate void SetTextCallback(string text, bool trans);
     }
 }

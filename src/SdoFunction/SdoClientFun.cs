@@ -22,12 +22,12 @@ namespace SdoFunction
 
     /// <summary>
     /// For BYTE1 to BYTE4 the value equals the byte count. NOT_EXIST is -1 to keep it apart from
-    /// UNKOWN at 0.
+    /// UNKNOWN at 0.
     /// </summary>
     public enum SdoDataType : int // Value <-> Data mapping:
     {
         NOT_EXIST = -1,            /// No value
-        UNKOWN = 0,                /// Unknow value
+        UNKNOWN = 0,                /// Unknow value
         BYTE1 = 1,                 /// @value --> byte[0]
         BYTE2 = 2,                 /// @value --> byte[1] + (@value) * 256
         BYTE3 = 3,                 /// @value --> byte[2] + (@value) * 256

@@ -2,7 +2,7 @@ using System;
 
 using System.Windows.Forms;
 using CanApi2Function;
-using CanApi2;
+using static CanApi2;
 
 namespace SdoFunction
 {

@@ -9,13 +9,13 @@ namespace SdoFunction
         public SdoDataType Type;
 
         /// <summary>
-        /// The two-argument form leaves buffer null, Value 0 and Type UNKOWN.
+        /// The two-argument form leaves buffer null, Value 0 and Type UNKNOWN.
         /// </summary>
         public SdoType(int i, byte s)
         {
             index = i;
             subindex = s;
-            Type = SdoDataType.UNKOWN;
+            Type = SdoDataType.UNKNOWN;
         }
 
         public SdoType(int i, byte s, int v, SdoDataType t)

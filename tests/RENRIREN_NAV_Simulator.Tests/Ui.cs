@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using RENRIREN_NAV_Simulator;
+using RENRIREN_NAV_Simulator.Properties;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RENRIREN_NAV_Simulator.Tests
+{
+    /// <summary>
+    /// Drives the program's forms as a user would: opens them, clicks their controls, pumps the
+    /// message loop for their timers and closes the message boxes they show.
+    /// </summary>
+    static class Ui
+    {
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(Ui).Assembly.CodeBase).LocalPath);
+
+        /// <summary>Captions and texts of the message boxes closed by Pump.</summary>
+        public static readonly List<string> Messages = new List<string>();
+
+        public static T Get<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, All).GetValue(o);
+        }
+
+        public static void Set(object o, string name, object value)
+        {
+            o.GetType().GetField(name, All).SetValue(o, value);
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, All).Invoke(o, args);
+        }
+
+        public static void Click(object o, string name)
+        {
+            object c = o.GetType().GetField(name, All).GetValue(o);
+            if (c is ToolStripItem) ((ToolStripItem)c).PerformClick();
+            else ((Button)c).PerformClick();
+        }
+
+        /// <summary>Opens the main window from the program's folder with the settings' defaults.</summary>
+        public static TerminalForm Open(bool resetSettings = true)
+        {
+            Environment.CurrentDirectory = AppDir;
+            if (resetSettings) Settings.Default.Reset();
+            Messages.Clear();
+            TerminalForm f = new TerminalForm();
+            f.Show();
+            Pump(100);
+            return f;
+        }
+
+        /// <summary>
+        /// Takes the main window's FormClosed handler off and gives it back: it ends the whole
+        /// process, which here is the test host.
+        /// </summary>
+        public static Delegate DetachExit(Form f)
+        {
+            object key = typeof(Form).GetField("FormClosedEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", All).GetValue(f, null);
+            Delegate exit = events[key];
+            events.RemoveHandler(key, exit);
+            return exit;
+        }
+
+        /// <summary>Closes the main window, leaving the test host running.</summary>
+        public static void Close(Form f)
+        {
+            DetachExit(f);
+            f.Close();
+        }
+
+        /// <summary>Runs action while a timer closes each message box it opens.</summary>
+        public static void WithMessageBoxes(Action action)
+        {
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                closer.Tick += delegate { CloseMessageBoxes(); };
+                closer.Start();
+                action();
+            }
+        }
+
+        static void CloseMessageBoxes()
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList())
+            {
+                FieldInfo text = box.GetType().GetField("msgbox_text", All);
+                Messages.Add(box.Text + "|" + (text == null ? "" : text.GetValue(box)));
+                box.Close();
+            }
+        }
+
+        /// <summary>Pumps the message loop for ms milliseconds, closing message boxes.</summary>
+        public static void Pump(int ms)
+        {
+            WaitFor(() => false, ms);
+        }
+
+        /// <summary>Pumps the message loop until done is true or ms have passed.</summary>
+        public static bool WaitFor(Func<bool> done, int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!done())
+            {
+                if (DateTime.Now > end) return false;
+                CloseMessageBoxes();
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+    }
+}
