@@ -1,5 +1,7 @@
 #!/usr/bin/env bash
-# Builds the program and its tests and runs every test under a virtual display.
+# Builds the program, its tests and the stand-ins of stubs/ and runs every test under a virtual
+# display.
 set -euo pipefail
 cd "$(dirname "$0")"
+source stubs/env.sh
 xvfb-run -a dotnet test tests/RENRIREN_NAV_Simulator.Tests "$@"

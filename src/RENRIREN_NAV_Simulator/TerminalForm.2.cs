@@ -302,13 +302,10 @@ namespace RENRIREN_NAV_Simulator
                     ComPort.Write(arrETXBytes, 0, 1);
                 }
 
-                // The log line puts csLength in front of csSend, but csSend already begins with
-                // csLength, so the logged text shows the length twice while the wire carries it
-                // once.
                 if (EtxStx == false)
-                    SetText("<" + csLength + csSend + ">", true);
+                    SetText("<" + csSend + ">", true);
                 else
-                    SetText("<STX>" + csLength + csSend + "<ETX>", true);
+                    SetText("<STX>" + csSend + "<ETX>", true);
             }            
 
             return true;

@@ -316,6 +316,7 @@ namespace RENRIREN_NAV_Simulator
 					}
 					if(true == bNeustart)
 					{
+						tmpString = "sH";
 						lSollPos = lSollPos + "N000";
 					}
 					else

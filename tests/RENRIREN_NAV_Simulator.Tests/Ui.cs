@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -29,7 +30,9 @@ namespace RENRIREN_NAV_Simulator.Tests
 
         public static T Get<T>(object o, string name)
         {
-            return (T)o.GetType().GetField(name, All).GetValue(o);
+            Type t = o.GetType();
+            while (t.GetField(name, All) == null) t = t.BaseType;
+            return (T)t.GetField(name, All).GetValue(o);
         }
 
         public static void Set(object o, string name, object value)
@@ -53,7 +56,14 @@ namespace RENRIREN_NAV_Simulator.Tests
         public static TerminalForm Open(bool resetSettings = true)
         {
             Environment.CurrentDirectory = AppDir;
-            if (resetSettings) Settings.Default.Reset();
+            if (resetSettings)
+            {
+                foreach (SettingsProperty p in Settings.Default.Properties)
+                {
+                    Settings.Default[p.Name] = TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
+                }
+                Settings.Default.Save();
+            }
             Messages.Clear();
             TerminalForm f = new TerminalForm();
             f.Show();
@@ -74,11 +84,51 @@ namespace RENRIREN_NAV_Simulator.Tests
             return exit;
         }
 
-        /// <summary>Closes the main window, leaving the test host running.</summary>
+        /// <summary>Disconnects and closes the main window, leaving the test host running.</summary>
         public static void Close(Form f)
         {
+            if (Get<bool>(f, "ComConnected") || Get<bool>(f, "CanConnected")) Click(f, "ConnectBtn");
             DetachExit(f);
             f.Close();
+        }
+
+        /// <summary>Runs trigger, which shows a modal dialog of type T, and handle on that dialog.</summary>
+        public static void Modal<T>(Action trigger, Action<T> handle) where T : Form
+        {
+            bool done = false;
+            using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                t.Tick += delegate
+                {
+                    T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                    if (done || dialog == null) return;
+                    done = true;
+                    handle(dialog);
+                };
+                t.Start();
+                trigger();
+            }
+            Assert.True(done);
+        }
+
+        /// <summary>Runs trigger, which shows the file dialog d, and picks path in it.</summary>
+        public static void ChooseFile(FileDialog d, string path, Action trigger)
+        {
+            bool done = false;
+            using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                t.Tick += delegate
+                {
+                    Form form = Get<Form>(d, "form");
+                    if (done || form == null || !form.Visible) return;
+                    done = true;
+                    Get<ComboBox>(d, "fileNameComboBox").Text = path;
+                    Get<Button>(d, "openSaveButton").PerformClick();
+                };
+                t.Start();
+                trigger();
+            }
+            Assert.True(done);
         }
 
         /// <summary>Runs action while a timer closes each message box it opens.</summary>
