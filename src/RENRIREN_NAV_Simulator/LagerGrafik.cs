@@ -222,20 +222,19 @@ namespace RENRIREN_NAV_Simulator
 
 
 		/// <summary>
-		/// The label and the drawing are refreshed at once. The rack geometry itself is only
-		/// reloaded by SetLager.
+		/// The label and the row's geometry are reloaded through SetLager, then drawn again.
 		/// </summary>
 		public void SetBereich( int b )
 		{
 				Bereich = b;
-				UpdateFachDatenLabel();
+				SetLager( Whc );
 				Refresh();
 		}
 
 		public void SetZeile( int z )
 			{
 				Zeile = z;
-				UpdateFachDatenLabel();
+				SetLager( Whc );
 				Refresh();
 			}
 		

@@ -33,14 +33,14 @@ namespace RENRIREN_NAV_Simulator
         {
             try
             {
-                int l = ProtokollDateiPath.Text.LastIndexOf('\\');
+                int l = ProtokollDateiPath.Text.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
                 string d =  ProtokollDateiPath.Text;
                 if (d.LastIndexOf('.') >= 0)
                 {
-                    // Cuts the path at the last backslash, so "c:\TruckProt.txt" becomes "c:". If
-                    // there is no backslash, Substring(0, -1) throws, and the catch below shows
-                    // the message.
-                    d = d.Substring(0, d.LastIndexOf('\\'));
+                    // Cuts the path at the last separator, so "c:\TruckProt.txt" becomes "c:" on
+                    // Windows. If there is none, Substring(0, -1) throws, and the catch below
+                    // shows the message.
+                    d = d.Substring(0, d.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 }
                 PathFileDialog.InitialDirectory = d;
 

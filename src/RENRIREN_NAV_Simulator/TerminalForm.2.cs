@@ -354,8 +354,8 @@ namespace RENRIREN_NAV_Simulator
 
                 //extract filename and modify headline of simulator
 
-                int nLen = filename.LastIndexOf('\\')+1;
-                // LastIndexOf returns -1 when there is no backslash, so nLen is already 0 after
+                int nLen = filename.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1;
+                // LastIndexOf returns -1 when there is no separator, so nLen is already 0 after
                 // the +1 and never negative; this guard never fires.
                 if (nLen < 0)
                     nLen = 0;

@@ -43,7 +43,7 @@ namespace RENRIREN_NAV_Simulator
                 // cut as well.
                 if (sLagerPath.LastIndexOf('.') >= 0)
                 {
-                    sLagerPath = sLagerPath.Substring(0, sLagerPath.LastIndexOf('\\'));
+                    sLagerPath = sLagerPath.Substring(0, sLagerPath.LastIndexOf(Path.DirectorySeparatorChar));
                 }
                 LagerFileDialog.InitialDirectory = sLagerPath;
 

@@ -46,7 +46,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 terminal.Expect("<19FB0102003004050>", "<07qF!>");
                 Assert.Equal("1|2|3|4|5", string.Join("|", new[] { "textSollBereich", "textSollZeile", "textSollSaule", "textSollPlatz", "textSollEbene" }
                     .Select(n => Ui.Get<TextBox>(f, n).Text)));
@@ -70,7 +70,7 @@ namespace RENRIREN_NAV_Simulator.Tests
                 Assert.True(Ui.Get<PictureBox>(f, "badBox").Visible);
                 Ui.Close(f);
 
-                f = terminal.Connect(true);
+                f = terminal.Connect(Ui.OpenWithCo());
                 terminal.Expect("<23FB01020030040501234>", "<07qF!>");
                 Assert.Equal(new[] { 12, 3, 4 }, new[] { "SollCO_1", "SollCO_2", "SollCO_3" }.Select(n => Ui.Get<int>(f, n)));
                 Ui.Close(f);
@@ -82,7 +82,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 Ui.Get<ComboBox>(f, "FehlerComboBox").SelectedIndex = 3;
                 Ui.Click(f, "SatusBtn");
                 Assert.True(terminal.WaitFor("<34sB000000000000*702010100100100>"), terminal.Received);
@@ -95,7 +95,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 Assert.False(Ui.Get<Button>(f, "PositionOKBtn").Enabled);
                 terminal.Expect("<19FB0102003004050>", "<07qF!>");
                 Ui.Click(f, "PositionOKBtn");
@@ -105,7 +105,7 @@ namespace RENRIREN_NAV_Simulator.Tests
                 Assert.True(terminal.WaitFor("<18aB010200300405>"), terminal.Received);
                 Ui.Close(f);
 
-                f = terminal.Connect(true);
+                f = terminal.Connect(Ui.OpenWithCo());
                 terminal.Expect("<23FH01020030040501234>", "<07qF!>");
                 Ui.Click(f, "PositionOKBtn");
                 Assert.True(terminal.WaitFor("<22pH0102003004051234>"), terminal.Received);
@@ -120,7 +120,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 Ui.Click(f, "BetriebsdatenBtn");
                 Assert.True(terminal.WaitFor("<12b5432089>"));
                 Ui.Close(f);
@@ -132,7 +132,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 Ui.Get<TextBox>(f, "SendText").Text = "<07qX!>abc";
                 Ui.Click(f, "SendFBtn");
                 Assert.True(terminal.WaitFor("abc"));
@@ -146,7 +146,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 Ui.Modal<Infotelegramm>(() => Ui.Click(f, "InfoTelegrammBtn"), d =>
                 {
                     d.textFzgNummer.Text = "123456789012";
@@ -177,7 +177,7 @@ namespace RENRIREN_NAV_Simulator.Tests
             File.Delete(log);
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 Ui.Modal<OptionenForm>(() => Ui.Click(f, "optionenToolStripMenuItem"), d =>
                 {
                     Ui.Get<CheckBox>(d, "EtxStxChk").Checked = true;
@@ -206,7 +206,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         {
             using (Terminal terminal = new Terminal())
             {
-                TerminalForm f = terminal.Connect();
+                TerminalForm f = terminal.Connect(Ui.Open());
                 terminal.Expect("<05R>", "<07qR!>");
                 Assert.NotEqual("", Ui.Get<RichTextBox>(f, "InBox").Text);
                 Ui.Click(f, "DeleteViewBtn");

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -25,6 +26,8 @@ namespace RENRIREN_NAV_Simulator.Tests
 
         public Terminal()
         {
+            File.Delete(Port);
+            File.Delete(Link);
             socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + Port + " pty,raw,echo=0,link=" + Link) { UseShellExecute = false });
             Assert.True(Ui.WaitFor(() => File.Exists(Link) && File.Exists(Port), 5000));
             end = new FileStream(Link, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
@@ -77,11 +80,9 @@ namespace RENRIREN_NAV_Simulator.Tests
             Assert.True(WaitFor(answer), telegram + " gave " + Received);
         }
 
-        /// <summary>Opens the main window and connects it on the COM tab to this cable.</summary>
-        public TerminalForm Connect(bool co = false)
+        /// <summary>Connects the main window f on the COM tab to this cable.</summary>
+        public TerminalForm Connect(TerminalForm f)
         {
-            TerminalForm f = Ui.Open();
-            Ui.Get<CheckBox>(f, "CoFormatChk").Checked = co;
             ComboBox ports = Ui.Get<ComboBox>(f, "PortComboBox");
             ports.SelectedIndex = ports.Items.IndexOf(Port);
             Ui.Click(f, "ConnectBtn");
@@ -93,6 +94,7 @@ namespace RENRIREN_NAV_Simulator.Tests
 
         public void Dispose()
         {
+            foreach (TerminalForm f in Application.OpenForms.OfType<TerminalForm>().ToList()) Ui.Close(f);
             try { socat.Kill(); } catch (Exception) { }
             socat.WaitForExit(2000);
             end.Dispose();

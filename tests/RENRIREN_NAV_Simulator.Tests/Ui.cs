@@ -25,7 +25,10 @@ namespace RENRIREN_NAV_Simulator.Tests
 
         public static readonly string AppDir = Path.GetDirectoryName(new Uri(typeof(Ui).Assembly.CodeBase).LocalPath);
 
-        /// <summary>Captions and texts of the message boxes closed by Pump.</summary>
+        /// <summary>Closes every message box the program shows, also inside its modal loops.</summary>
+        static System.Windows.Forms.Timer closer;
+
+        /// <summary>Captions and texts of the message boxes closed.</summary>
         public static readonly List<string> Messages = new List<string>();
 
         public static T Get<T>(object o, string name)
@@ -55,6 +58,12 @@ namespace RENRIREN_NAV_Simulator.Tests
         /// <summary>Opens the main window from the program's folder with the settings' defaults.</summary>
         public static TerminalForm Open(bool resetSettings = true)
         {
+            if (closer == null)
+            {
+                closer = new System.Windows.Forms.Timer { Interval = 50 };
+                closer.Tick += delegate { CloseMessageBoxes(); };
+                closer.Start();
+            }
             Environment.CurrentDirectory = AppDir;
             if (resetSettings)
             {
@@ -68,6 +77,14 @@ namespace RENRIREN_NAV_Simulator.Tests
             TerminalForm f = new TerminalForm();
             f.Show();
             Pump(100);
+            return f;
+        }
+
+        /// <summary>Opens the main window with Telegramm CO ticked.</summary>
+        public static TerminalForm OpenWithCo()
+        {
+            TerminalForm f = Open();
+            Get<CheckBox>(f, "CoFormatChk").Checked = true;
             return f;
         }
 
@@ -131,17 +148,6 @@ namespace RENRIREN_NAV_Simulator.Tests
             Assert.True(done);
         }
 
-        /// <summary>Runs action while a timer closes each message box it opens.</summary>
-        public static void WithMessageBoxes(Action action)
-        {
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 })
-            {
-                closer.Tick += delegate { CloseMessageBoxes(); };
-                closer.Start();
-                action();
-            }
-        }
-
         static void CloseMessageBoxes()
         {
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList())
@@ -152,7 +158,7 @@ namespace RENRIREN_NAV_Simulator.Tests
             }
         }
 
-        /// <summary>Pumps the message loop for ms milliseconds, closing message boxes.</summary>
+        /// <summary>Pumps the message loop for ms milliseconds.</summary>
         public static void Pump(int ms)
         {
             WaitFor(() => false, ms);
@@ -165,7 +171,6 @@ namespace RENRIREN_NAV_Simulator.Tests
             while (!done())
             {
                 if (DateTime.Now > end) return false;
-                CloseMessageBoxes();
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
