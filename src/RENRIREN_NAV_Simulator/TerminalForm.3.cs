@@ -869,6 +869,9 @@ namespace RENRIREN_NAV_Simulator
                     SendTimer300.Enabled = false;
                     CanConnected = false;
                     gCanFkt.disconnect();
+                    // The SDO server and client of this connection stop listening, so the next
+                    // connect's new pair is the only one that answers.
+                    gCanFkt.CanDataRx = null;
                     ConnectBtn.BackColor = Color.Red;
                     SendFBtn.Enabled = false;
                     SatusBtn.Enabled = false;
