@@ -55,6 +55,23 @@ namespace RENRIREN_NAV_Simulator.Tests
         }
 
         [Fact]
+        public void ConnectingInXxlModeWithoutALayoutOffersToLoadOne()
+        {
+            using (Terminal terminal = new Terminal())
+            {
+                TerminalForm f = Ui.Open();
+                Ui.Get<CheckBox>(f, "XxlFormatChk").Checked = true;
+                ComboBox ports = Ui.Get<ComboBox>(f, "PortComboBox");
+                ports.SelectedIndex = ports.Items.IndexOf(terminal.Port);
+                Ui.ChooseFile(Ui.Get<FileDialog>(f, "LagerFileDialog"), Example, () => Ui.Click(f, "ConnectBtn"));
+                Assert.StartsWith("FEHLER - Bedienung des Programms|Die Kommunikation (mit Telegramm 2.0x)", Ui.Messages.Single());
+                Assert.False(Ui.Get<bool>(f, "ComConnected"));
+                Assert.Equal("A,B", Items(f, "BereichBox"));
+                Ui.Close(f);
+            }
+        }
+
+        [Fact]
         public void RejectedFileShowsTheVlfErrorAndBringsTheBuiltInListsBack()
         {
             string bad = Path.Combine(Path.GetTempPath(), "bad.nav.vlf");

@@ -54,6 +54,7 @@ namespace RENRIREN_NAV_Simulator.Tests
                 terminal.Expect("<06CS>", "<34sB010200300405*000010100100100>");
                 terminal.Expect("<06CB>", "<12b5432089>");
                 terminal.Expect("<08I001>", "<23i;001;615231V01234;>");
+                Assert.EndsWith("<23i;001;615231V01234;>", Ui.Get<RichTextBox>(f, "OutBox").Text.Trim());
                 terminal.Expect("<08I002>", "<29i;002;054321;10000;09876;>");
                 terminal.Expect("<08I003>", "<20i;003;+035;+043;>");
                 terminal.Expect("<05R>", "<07qR!>");
