@@ -64,7 +64,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         /// <summary>Connects the main window f on the CAN tab to TestNet.</summary>
         public TerminalForm Connect(TerminalForm f)
         {
-            Ui.Get<TabControl>(f, "ConnectTab").SelectedTab = Ui.Get<TabPage>(f, "CanPage");
+            Ui.SelectCanTab(f);
             Ui.Click(f, "ConnectBtn");
             Assert.True(Ui.Get<bool>(f, "CanConnected"));
             return f;

@@ -15,14 +15,14 @@ namespace RENRIREN_NAV_Simulator.Tests
                 TerminalForm f = Ui.Open();
                 ComboBox nets = Ui.Get<ComboBox>(f, "NetBox");
                 Assert.Equal("TestNet", nets.Text);
-                Ui.Get<TabControl>(f, "ConnectTab").SelectedTab = Ui.Get<TabPage>(f, "CanPage");
+                Ui.SelectCanTab(f);
                 Ui.Click(f, "ConnectBtn");
                 Assert.False(Ui.Get<bool>(f, "CanConnected"));
                 Assert.Contains("FEHLER Protokoll|Die CAN-Kommunikation kann nur mit dem Telegramm 2.0x verwendet werden.", Ui.Messages);
                 Ui.Close(f);
 
                 f = LayoutTests.Load(LayoutTests.Example);
-                Ui.Get<TabControl>(f, "ConnectTab").SelectedTab = Ui.Get<TabPage>(f, "CanPage");
+                Ui.SelectCanTab(f);
                 nets = Ui.Get<ComboBox>(f, "NetBox");
                 nets.Items.Remove("TestNet");
                 Ui.Click(f, "ConnectBtn");

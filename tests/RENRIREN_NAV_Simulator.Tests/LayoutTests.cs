@@ -25,12 +25,6 @@ namespace RENRIREN_NAV_Simulator.Tests
             return f;
         }
 
-        static void Select(TerminalForm f, string box, string item)
-        {
-            ComboBox b = Ui.Get<ComboBox>(f, box);
-            b.SelectedIndex = b.Items.IndexOf(item);
-        }
-
         static string ToolTipOf(TerminalForm f, string label)
         {
             Ui.Call(Ui.Get<Label>(f, label), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
@@ -61,8 +55,7 @@ namespace RENRIREN_NAV_Simulator.Tests
             {
                 TerminalForm f = Ui.Open();
                 Ui.Get<CheckBox>(f, "XxlFormatChk").Checked = true;
-                ComboBox ports = Ui.Get<ComboBox>(f, "PortComboBox");
-                ports.SelectedIndex = ports.Items.IndexOf(terminal.Port);
+                Ui.Select(f, "PortComboBox", terminal.Port);
                 Ui.ChooseFile(Ui.Get<FileDialog>(f, "LagerFileDialog"), Example, () => Ui.Click(f, "ConnectBtn"));
                 Assert.StartsWith("FEHLER - Bedienung des Programms|Die Kommunikation (mit Telegramm 2.0x)", Ui.Messages.Single());
                 Assert.False(Ui.Get<bool>(f, "ComConnected"));
@@ -88,12 +81,12 @@ namespace RENRIREN_NAV_Simulator.Tests
         public void SelectionRefillsTheBoxesAsTheLayoutSays()
         {
             TerminalForm f = Load(Example);
-            Select(f, "BereichBox", "B");
+            Ui.Select(f, "BereichBox", "B");
             Assert.Equal("1,2", Items(f, "ZeileBox"));
             Assert.Equal("0,1,2,3", Items(f, "SaeuleBox"));
-            Select(f, "ZeileBox", "2");
+            Ui.Select(f, "ZeileBox", "2");
             Assert.Equal("1,2,3", Items(f, "SaeuleBox"));
-            Select(f, "SaeuleBox", "2");
+            Ui.Select(f, "SaeuleBox", "2");
             Assert.Equal("1,2", Items(f, "PlatzBox"));
             Assert.Equal("1,2,3", Items(f, "EbeneBox"));
             Ui.Get<CheckBox>(f, "XxlFormatChk").Checked = false;
@@ -124,8 +117,7 @@ namespace RENRIREN_NAV_Simulator.Tests
                 TerminalForm f = terminal.Connect(Load(Example));
                 terminal.Expect("<17FB;A;1;2;1;3;>", "<07qF!>");
                 Assert.True(Ui.Get<bool>(f, "bSollwertOK"));
-                Assert.Equal("A|1|2|1|3", string.Join("|", new[] { "textSollBereich", "textSollZeile", "textSollSaule", "textSollPlatz", "textSollEbene" }
-                    .Select(n => Ui.Get<TextBox>(f, n).Text)));
+                Assert.Equal("A|1|2|1|3", Ui.Target(f));
                 terminal.Expect("<17FB;A;1;2;7;3;>", "*701");
                 Assert.Contains("<07qF!><31sB;A;1;2;?;?;*701A;1;1;1;1;>", terminal.Received);
                 terminal.Expect("<17FB;A;1;2;1;9;>", "*703");
@@ -174,10 +166,10 @@ namespace RENRIREN_NAV_Simulator.Tests
                 Assert.Equal("2|1|3", string.Join("|", new[] { "SaeuleBox", "PlatzBox", "EbeneBox" }.Select(b => Ui.Get<ComboBox>(f, b).Text)));
                 Assert.Equal("FEHLER - Kommunikation|Keine Verbindung: Das Status-Telegramm kann nicht gesendet werden.", Ui.Messages.Single());
 
-                Select(f, "BereichBox", "B");
+                Ui.Select(f, "BereichBox", "B");
                 g.Refresh();
                 Assert.Contains(Places(g), x => x.saeule == 0);
-                Select(f, "BereichBox", "A");
+                Ui.Select(f, "BereichBox", "A");
 
                 terminal.Connect(f);
                 Point(g, 3, 2, 1, MouseButtons.Left);

@@ -15,8 +15,7 @@ namespace RENRIREN_NAV_Simulator.Tests
             using (Terminal terminal = new Terminal())
             {
                 TerminalForm f = Ui.Open();
-                ComboBox ports = Ui.Get<ComboBox>(f, "PortComboBox");
-                ports.SelectedIndex = ports.Items.IndexOf(terminal.Port);
+                Ui.Select(f, "PortComboBox", terminal.Port);
                 DateTime start = DateTime.Now;
                 Ui.Click(f, "ConnectBtn");
                 Assert.True(terminal.WaitFor("<12b5432089>"));
@@ -48,8 +47,7 @@ namespace RENRIREN_NAV_Simulator.Tests
             {
                 TerminalForm f = terminal.Connect(Ui.Open());
                 terminal.Expect("<19FB0102003004050>", "<07qF!>");
-                Assert.Equal("1|2|3|4|5", string.Join("|", new[] { "textSollBereich", "textSollZeile", "textSollSaule", "textSollPlatz", "textSollEbene" }
-                    .Select(n => Ui.Get<TextBox>(f, n).Text)));
+                Assert.Equal("1|2|3|4|5", Ui.Target(f));
                 Assert.Equal("Auslagerung", Ui.Get<Label>(f, "AuftragText").Text);
                 terminal.Expect("<06CS>", "<34sB010200300405*000010100100100>");
                 terminal.Expect("<06CB>", "<12b5432089>");

@@ -83,8 +83,7 @@ namespace RENRIREN_NAV_Simulator.Tests
         /// <summary>Connects the main window f on the COM tab to this cable.</summary>
         public TerminalForm Connect(TerminalForm f)
         {
-            ComboBox ports = Ui.Get<ComboBox>(f, "PortComboBox");
-            ports.SelectedIndex = ports.Items.IndexOf(Port);
+            Ui.Select(f, "PortComboBox", Port);
             Ui.Click(f, "ConnectBtn");
             Assert.True(Ui.Get<bool>(f, "ComConnected"));
             Assert.True(WaitFor("<12b"), Received);

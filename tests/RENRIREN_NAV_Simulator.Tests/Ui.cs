@@ -55,6 +55,26 @@ namespace RENRIREN_NAV_Simulator.Tests
             else ((Button)c).PerformClick();
         }
 
+        /// <summary>Selects item in the combo box named box.</summary>
+        public static void Select(Form f, string box, string item)
+        {
+            ComboBox b = Get<ComboBox>(f, box);
+            b.SelectedIndex = b.Items.IndexOf(item);
+        }
+
+        /// <summary>Makes the CAN tab the selected one.</summary>
+        public static void SelectCanTab(Form f)
+        {
+            Get<TabControl>(f, "ConnectTab").SelectedTab = Get<TabPage>(f, "CanPage");
+        }
+
+        /// <summary>The five target position boxes, joined by '|'.</summary>
+        public static string Target(Form f)
+        {
+            return string.Join("|", new[] { "textSollBereich", "textSollZeile", "textSollSaule", "textSollPlatz", "textSollEbene" }
+                .Select(n => Get<TextBox>(f, n).Text));
+        }
+
         /// <summary>Opens the main window from the program's folder with the settings' defaults.</summary>
         public static TerminalForm Open(bool resetSettings = true)
         {
