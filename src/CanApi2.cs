@@ -268,7 +268,7 @@ public class CanApi2
     public static extern uint Read(byte hClient, out TCANMsg msgbuff, out byte hNet, out TCANTimestamp RcvTime);
 
     [DllImport("canapi2.dll", EntryPoint = "CAN_Read_Multi")]
-    public static extern uint Read_Multi(byte hClient, ref TCANRcvMsg[] MultiMsgBuff, Int64 nMaxMsgCount, out Int64 nMsgCount);
+    public static extern uint Read_Multi(byte hClient, [In, Out] TCANRcvMsg[] MultiMsgBuff, int nMaxMsgCount, out int nMsgCount);
 
     [DllImport("canapi2.dll", EntryPoint = "CAN_RegisterClient")]
     public static extern uint RegisterClient(string lpszName, uint hWnd, out byte hClient);

@@ -218,8 +218,9 @@ namespace CanApi2Function
 
                 connected = true;
                 // Starts a new receive thread on each successful connect; the previous one was
-                // aborted by disconnect.
+                // aborted by disconnect. As a background thread it does not keep the process alive.
                 myThread = new Thread(new ThreadStart(ThreadProc));
+                myThread.IsBackground = true;
                 myThread.Start();
             }
             else

@@ -117,15 +117,14 @@ namespace RENRIREN_NAV_Simulator
             Trace.AutoFlush = true;
             Trace.Indent();
             Trace.WriteLine(csScan);
+            Trace.Unindent();
 
-            // Count and write index advance before any check, so a rejected message still uses up
-            // a count.
+            // With 24 messages pending the message is refused, and count and write index stay as
+            // they are.
+            if (m_nAnzCmds > 23)
+                return false;
             m_nAnzCmds++;
             m_nNextRingBuffer++;
-            // At 25 pending messages the message is refused, and the write index has already moved
-            // past the slot.
-            if (m_nAnzCmds > 24)
-                return false;
 
             if (m_nNextRingBuffer > 24)
                 m_nNextRingBuffer = 0;
@@ -160,8 +159,10 @@ namespace RENRIREN_NAV_Simulator
                 // 5.
                 string csL = csScan.Substring(0,2); // Länge des Commandos zwischenspeichern
 
-                // Throws if the two characters are not digits.
-                int l = Int32.Parse(csL);
+                // If the two characters are not digits, l is 0 and the message is stored as an
+                // error.
+                int l;
+                Int32.TryParse(csL, out l);
                 if (csScan.Length < (l-2)) // fehlerhafter String Länge größer als Text
                 {
                     m_cmds[m_nNextRingBuffer].Cmd = 6;

@@ -891,8 +891,9 @@ namespace RENRIREN_NAV_Simulator
                 }
                 UpdateControlText();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             finally
             {

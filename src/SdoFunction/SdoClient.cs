@@ -111,7 +111,7 @@ namespace SdoFunction
             int Progress = 0;
             if (Status == SDOStatus.SDO_READ)
             {
-                if (InBuffer != null)
+                if (InBuffer != null && InBuffer.Length > 0)
                 {
                     // Share of the upload received: 70 of 100 bytes with 30 left gives 70.
                     Progress = ((InBuffer.Length - ReadCnt)*100 / InBuffer.Length);
@@ -227,7 +227,9 @@ namespace SdoFunction
                     }
                     else if (Status == SDOStatus.SDO_READ)
                     {
-                        if (ReadSegment)
+                        // An abort (0x80) from the server ends a segmented upload as a read error
+                        // below.
+                        if (ReadSegment && msg.Data[0] != 0x80)
                         {
                             //Response for SDO_UPLOAD_SEGM_REQUEST
                             if (ReadCnt > 7)
@@ -326,6 +328,7 @@ namespace SdoFunction
                             {
                                 //Assume read Error on every bad response
                                 Status = SDOStatus.SDO_READ_ERROR;
+                                ReadSegment = false;
                             }
                             //Stop timeout timer, we got an response.
                             ReceiveDataTimer.Enabled = false;
@@ -349,11 +352,10 @@ namespace SdoFunction
             {
                 Can.canGetDiffCnt();
                 Status = SDOStatus.SDO_TIMEOUT;
+                // A timed-out upload ends, so the next read starts afresh.
+                ReadSegment = false;
                 if (ProtDataReceive != null)
                 {
-                    // ReadSegment is cleared only when a handler is attached. Without one, a
-                    // timed-out upload leaves it set for the next read.
-                    ReadSegment = false;
                     this.ProtDataReceive(Status);
                 }
                 ReceiveDataTimer.Enabled = false;

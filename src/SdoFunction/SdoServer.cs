@@ -80,6 +80,14 @@ namespace SdoFunction
                                         msg.Data[5] = (byte)((RdSdo.Value >> 8) & 0xff);
                                         msg.Data[6] = msg.Data[7] = 0;
                                     }
+                                    else if (RdSdo.Type == SdoDataType.BYTE3)
+                                    {
+                                        msg.Data[0] = 0x47;
+                                        msg.Data[4] = (byte)(RdSdo.Value & 0xff);
+                                        msg.Data[5] = (byte)((RdSdo.Value >> 8) & 0xff);
+                                        msg.Data[6] = (byte)((RdSdo.Value >> 16) & 0xff);
+                                        msg.Data[7] = 0;
+                                    }
                                     else if (RdSdo.Type == SdoDataType.BYTE4)
                                     {
                                         msg.Data[0] = 0x43;
@@ -289,9 +297,10 @@ namespace SdoFunction
 
         void WriteError(TCANMsg msg)
         {
-            // Every rejection sends only command byte 0x80; the abort code bytes still hold the
-            // request data.
+            // Every rejection sends command byte 0x80 with abort code 0x08000000 (general error).
             msg.Data[0] = 0x80;
+            msg.Data[4] = msg.Data[5] = msg.Data[6] = 0;
+            msg.Data[7] = 0x08;
             WriteSdoAnswer(msg);
         }
         ///////////////////////////////

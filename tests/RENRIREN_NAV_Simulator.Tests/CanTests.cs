@@ -79,8 +79,20 @@ namespace RENRIREN_NAV_Simulator.Tests
                 Assert.True(Ui.Get<PictureBox>(f, "goodBox").Visible);
                 terminal.Expect("06R", "07q06R?");
                 Assert.True(Ui.Get<PictureBox>(f, "badBox").Visible);
+                terminal.Expect("xxF", "07qxxF?");
                 Ui.Close(f);
             }
+        }
+
+        [Fact]
+        public void TheCanReceiveBufferRefusesMessagesBeyond24()
+        {
+            CanReadData buffer = new CanReadData();
+            buffer.Resume();
+            for (int i = 0; i < 26; i++) buffer.AddRecievedData("05R");
+            int taken = 0;
+            while (buffer.GetNextCmd() != null) taken++;
+            Assert.Equal(24, taken);
         }
 
         [Fact]
