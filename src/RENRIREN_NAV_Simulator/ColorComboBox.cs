@@ -45,9 +45,9 @@ namespace RENRIREN_NAV_Simulator
             ComboBoxItem item = (ComboBoxItem)Items[e.Index];
             
             // Draw the background of the item.
-            Pen p = new Pen(SystemColors.Control);
-            e.Graphics.DrawRectangle(p, e.Bounds);
-            Brush myBrush = new SolidBrush(item.ForeColor);
+            using (Pen p = new Pen(SystemColors.Control))
+                e.Graphics.DrawRectangle(p, e.Bounds);
+            Brush myBrush;
             
             // Entries not marked as default are drawn red, default ones black; the item's
             // ForeColor is not used here.

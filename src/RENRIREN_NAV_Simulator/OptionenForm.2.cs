@@ -38,9 +38,9 @@ namespace RENRIREN_NAV_Simulator
                 if (d.LastIndexOf('.') >= 0)
                 {
                     // Cuts the path at the last separator, so "c:\TruckProt.txt" becomes "c:" on
-                    // Windows. If there is none, Substring(0, -1) throws, and the catch below
-                    // shows the message.
-                    d = d.Substring(0, d.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+                    // Windows. A plain file name leaves no directory, so the dialog starts in its
+                    // default one.
+                    d = d.Substring(0, Math.Max(l, 0));
                 }
                 PathFileDialog.InitialDirectory = d;
 

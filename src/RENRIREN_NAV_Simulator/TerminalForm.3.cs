@@ -949,6 +949,7 @@ namespace RENRIREN_NAV_Simulator
                     Protokoll = optionen.bProtokoll;
                     ProtokollDatei = optionen.ProtokollDatei;
                 }
+                optionen.Dispose();
                 bProtokollAktiv = false;
             }
             catch (Exception ex)

@@ -477,7 +477,7 @@ namespace RENRIREN_NAV_Simulator
         }
         private void OnSuspend()
         {
-            Type type = typeof(System.Windows.Forms.SystemInformation);
+            Type type = typeof(System.Windows.Forms.PowerStatus);
 
             // Iterate over the properties.
             foreach (PropertyInfo pi in type.GetProperties())
@@ -550,6 +550,7 @@ namespace RENRIREN_NAV_Simulator
                 ntempFahrmotor = (int)Dlg.tempFahrmotor.Value;
                 ntempPumpenmotor = (int)Dlg.tempPumpenmotor.Value;
             }
+            Dlg.Dispose();
             bProtokollAktiv = false;
         }
 

@@ -277,6 +277,7 @@ namespace RENRIREN_NAV_Simulator
             Trace.AutoFlush = true;
             Trace.Indent();
             Trace.WriteLine(csScan);
+            Trace.Unindent();
             
             // The loop bound is Length - 1, so the final character of each chunk passed in is not
             // visited by the state machine.
@@ -457,12 +458,13 @@ namespace RENRIREN_NAV_Simulator
                         }
                         break;
                     case (int)Status.eFertig:
-                        // After a completed frame, only '<' is accepted as the next character.
-                        // Anything else, such as digits following '>', turns into an error.
+                        // After a completed frame, only '<' opens the next one. Anything else, such
+                        // as digits or a line break following '>', is skipped up to the next '<',
+                        // and the completed frame stays valid.
                         if (csScan[i] != '<')
                         {
-                            //Fehler bei ">433332...<" String wird weitergesucht bis '<'... hier wird Fehler entdeckt...
-                            m_nStatus = (int)Status.eFehler;
+                            //Bei ">433332...<" wird der String weitergesucht bis '<'
+                            m_nStatus = (int)Status.eProgStart;
                         }
                         else
                         {
@@ -515,8 +517,8 @@ namespace RENRIREN_NAV_Simulator
         }
 
         /// <summary>
-        /// Takes the accumulated raw text and empties the buffer, then clears the received flag
-        /// outside the lock.
+        /// Takes the accumulated raw text, empties the buffer and clears the received flag, all
+        /// under the lock.
         /// </summary>
         public string GetRecievedData()
         {
@@ -524,8 +526,8 @@ namespace RENRIREN_NAV_Simulator
             {
                 m_csRet = m_csDaten;
                 m_csDaten = "";
+                m_bDataRecieved = false;
             }
-            m_bDataRecieved = false;
             return m_csRet;
         }
 

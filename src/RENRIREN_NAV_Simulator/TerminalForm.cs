@@ -790,13 +790,13 @@ namespace RENRIREN_NAV_Simulator
                             sw = new System.IO.StreamWriter(sf);
                             if (trans)
                             {
-                                // "hh" is the 12-hour clock, so morning and afternoon times look
-                                // alike in the log.
-                                sw.WriteLine(dt.Value.ToString("hh:mm:ss.ff") + ":  Truck:    " + text);
+                                // "HH" is the 24-hour clock, so morning and afternoon times differ
+                                // in the log.
+                                sw.WriteLine(dt.Value.ToString("HH:mm:ss.ff") + ":  Truck:    " + text);
                             }
                             else
                             {
-                                sw.WriteLine(dt.Value.ToString("hh:mm:ss.ff") + ":  Terminal:      " + text);
+                                sw.WriteLine(dt.Value.ToString("HH:mm:ss.ff") + ":  Terminal:      " + text);
                             }
                             sw.Close();
                         }

@@ -57,6 +57,7 @@ namespace RENRIREN_NAV_Simulator.Tests
                 terminal.Expect("<08I003>", "<20i;003;+035;+043;>");
                 terminal.Expect("<05R>", "<07qR!>");
                 Assert.False(Ui.Get<bool>(f, "bSollwertOK"));
+                terminal.Expect("<05R>\r\n", "<07qR!>");
 
                 terminal.Expect("<19FH0102003004050>", "<07qF!>");
                 terminal.Clear();
