@@ -644,9 +644,9 @@ namespace RENRIREN_NAV_Simulator
 										}
 									}
 								}
-								// Places in the handover column are numbered from right to left.
-								// Example: with nAnz = 3, the leftmost place is 3.
-								MyFach = new FachTyp( 0, nAnz - ii + 1, i, CurrentFachsize);
+								// Places in the handover column are numbered from left to right,
+								// as their target and actual markers are drawn.
+								MyFach = new FachTyp( 0, ii, i, CurrentFachsize);
 								FachList.Add( MyFach );
 								CurrentFachsize.X += CurrentFachsize.Width;
 				
@@ -876,6 +876,7 @@ namespace RENRIREN_NAV_Simulator
 			}
 			// Drawn last so the last reported compartment stays visible on top of the rack.
 			g.DrawRectangle(pBlue, rSended ); // das letzte Ziel
+			p.Dispose(); pSolid.Dispose(); pRed.Dispose(); pBlue.Dispose(); pBlue1.Dispose();
 		}
 
 		Rectangle GetPaintPalettePos(Rectangle r)

@@ -594,7 +594,8 @@ namespace RENRIREN_NAV_Simulator
                                 return;
                             }
                         }
-                        ZeileBox.SelectedIndex = 0;
+                        if (ZeileBox.Items.Count > 0)
+                            ZeileBox.SelectedIndex = 0;
                         SollZeile = 1;
                         if (GrafikForm != null)
                             GrafikForm.SetZeile(SollZeile);
@@ -924,7 +925,7 @@ namespace RENRIREN_NAV_Simulator
                             PlatzBox.SelectedIndex = 0;
                         
                         // SollFach is reset to 1 when it is outside the range of the new list.
-                        if (SollFach < 1 || SollFach >= PlatzBox.Items.Count)
+                        if (SollFach < 1 || SollFach > PlatzBox.Items.Count)
                             SollFach = 1;
                     }
                 }

@@ -191,7 +191,7 @@ namespace RENRIREN_NAV_Simulator
                         labelSSaule.ForeColor = Color.Red;
                         labelSPlatz.ForeColor = Color.Red;
                         labelSEbene.ForeColor = Color.Red;
-                        csSollPosition += ";?;?;";
+                        csSollPosition += "?;?;";
                         FehlerComboBox.SelectedIndex = 2;
                         return false;
                     }

@@ -48,6 +48,7 @@ namespace RENRIREN_NAV_Simulator
 
 		public WhcKonfig(string filename)
 		{
+			StreamReader sr = null;
 			try
 			{
 				// LagerError stays true on every early exit: no "[CONFIG]" first line, an
@@ -55,7 +56,7 @@ namespace RENRIREN_NAV_Simulator
 				// .value is read directly. After the "[CONFIG]" exit the lists are still null.
 				LagerError = true;
 				VlfList.Clear();
-				StreamReader sr = File.OpenText(filename);
+				sr = File.OpenText(filename);
 				string data = sr.ReadLine();
 				if (data.CompareTo("[CONFIG]") != 0)
 				{
@@ -195,6 +196,7 @@ namespace RENRIREN_NAV_Simulator
 			}
 			catch
 			{
+				if (sr != null) sr.Close();
 				LagerError = true;
 			}
 		}
@@ -895,9 +897,9 @@ namespace RENRIREN_NAV_Simulator
 				int ebene = 0;
 				for (int b = 0; b < this.BEREICH.Length; b++)
 				{
-					for (int z = 0; z < this.ZEILEN.Length; z++)
+					for (int z = 0; z <= this.MaxZeilen[b]; z++)
 					{
-						for (int s = 0; s < this.FACH.Length; s++)
+						for (int s = 0; s <= this.GetMaxFelder(b, z); s++)
 						{ // Ausschubfaecher 
 							ebene = this.GetAnzEbenen(b, z, s);
 							if (ebene > 0)

@@ -168,7 +168,9 @@ namespace RENRIREN_NAV_Simulator.Tests
 
                 Ui.Select(f, "BereichBox", "B");
                 g.Refresh();
-                Assert.Contains(Places(g), x => x.saeule == 0);
+                // The handover column's places count from the left, where their markers are drawn.
+                Assert.Equal(new[] { 1, 2 }, Ui.Get<System.Collections.ArrayList>(g, "FachList").Cast<FachTyp>()
+                    .Where(x => x.FachData.saeule == 0 && x.FachData.ebene == 1).OrderBy(x => x.rect.X).Select(x => x.FachData.fach));
                 Ui.Select(f, "BereichBox", "A");
 
                 terminal.Connect(f);
