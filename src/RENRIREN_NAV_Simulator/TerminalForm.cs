@@ -681,6 +681,8 @@ namespace RENRIREN_NAV_Simulator
             }
         }
 
+        private delegate void SetTextCallback(string text, bool trans);
+
         /// <summary>
         /// Method to set Text in the InBox
         /// </summary>

@@ -1,5 +1,5 @@
 /******************
- * TerminalForm.cs
+ * TerminalForm.Events.cs
  ******************/              
 
 

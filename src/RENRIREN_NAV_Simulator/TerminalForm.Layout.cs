@@ -1,317 +1,11 @@
 using System;
-using System.IO.Ports;
-using System.Threading;
+using System.Drawing;
 using System.Windows.Forms;
-using System.Xml.XPath;
-using SdoFunction;
 
 namespace RENRIREN_NAV_Simulator
 {
     public partial class TerminalForm : Form
     {
-        private Boolean WorkProtocoll()
-        {
-            try
-            {
-                Boolean gutBox = false;
-                // Set while a batch of received commands is handled and cleared on both exit
-                // paths; other code can check it to see whether protocol handling is in progress.
-                bProtokollAktiv = true;
-                Kommando Cmd = new Kommando();
-
-                if (RecieveBuffer == null)
-                    return false;
-
-                // Drains every queued command in one call. A null entry is skipped without
-                // touching the good/bad indicators.
-                while (RecieveBuffer.AnzCmds() > 0)
-                {                   
-                    gutBox = false;
-
-                    Cmd = RecieveBuffer.GetNextCmd();
-                    if (Cmd == null)
-                        continue;
-
-                    if (Cmd.bFehler == false)
-                    {
-                        switch (Cmd.Cmd)
-                        {
-                            case 1: //Fahraufträge
-                                {
-                                    // A new travel order makes the open graphic view out of date,
-                                    // so it is closed and released before the order is parsed.
-                                    if (GrafikForm != null)
-                                    {
-                                        GrafikForm.Close();
-                                        GrafikForm = null;
-                                    }
-
-                                    if (ScanFahrauftrag(Cmd.Text))
-                                    {
-                                        // When the order parses but the setpoint is not accepted,
-                                        // the order is still acknowledged as received. After a 500
-                                        // ms pause a status telegram reports the problem, so the
-                                        // two telegrams do not reach the peer back to back.
-                                        if (bSollwertOK)
-                                        {
-                                            FehlerComboBox.SelectedIndex = 0;
-                                            gutBox = SendQuittierung(1, true, "");
-                                        }
-                                        else
-                                        {
-                                            gutBox = SendQuittierung(1, true, "");
-                                            Thread.Sleep(500);
-                                            SendStatustelegramm(false);
-                                        }
-                                    }
-                                    else
-                                    {
-                                        gutBox = SendQuittierung(1, false, "");
-                                        // A length hint is only shown for the fixed formats: 15
-                                        // characters normally, or 19 with the CO format. In XXL
-                                        // format no length check is made.
-                                        if (XxlFormatChk.Checked == false)
-                                        {
-                                            int nLaenge = Cmd.Text.Length;
-                                            if (CoFormatChk.Checked == false && nLaenge != 15 ||
-                                                CoFormatChk.Checked == true && nLaenge != 19)
-                                            {
-                                                ShowFehlermeldung(190, 229, 0, 0,
-                                                                    MessageBoxIcon.Warning);
-                                            }
-                                        }
-                                    }
-                                }
-                                break;
-
-                            case 2: //Befehlstelegramme
-                                {
-                                    if (SetResetState())
-                                    {//reset
-                                        if (GrafikForm != null)
-                                        {
-                                            GrafikForm.Close();
-                                            GrafikForm = null;
-                                        }
-                                        gutBox = SendQuittierung(2, true, "");
-                                    }
-                                    else
-                                    {
-                                        gutBox = SendQuittierung(2, false, "");
-                                    }
-                                }
-                                break;
-
-                            case 3: // Statustelegramm
-                                // "S" is tested before "B", so text that contains both is treated
-                                // as a status request.
-                                if (Cmd.Text.Contains("S"))
-                                {
-                                    SatusBtn_Click(null, null);
-                                    // After a status answer the operating data are marked to be
-                                    // sent as well; the flag is handled elsewhere.
-                                    bRequestSendBetrieb = true;                                    
-                                }
-                                else if (Cmd.Text.Contains("B"))
-                                {
-                                    BetriebsdatenBtn_Click(null, null);
-                                }
-                                else
-                                {
-                                    goodBox.Visible = false;
-                                    badBox.Visible = true;
-                                    gutBox = SendQuittierung(3, false, "");
-                                }
-                                // The status and operating data handlers set the indicator boxes
-                                // themselves, so the result for this telegram is read back from
-                                // goodBox rather than from a return value.
-                                gutBox = goodBox.Visible;
-                                break;
-
-                            case 4: // Quittung
-                                // A received acknowledgement only needs to be marked good and is
-                                // not answered, so acknowledgements do not bounce back and forth.
-                                gutBox = true;
-                                break;
-
-                            case 5: // Fehlertelegramm
-                                gutBox = SendQuittierung(5, false, "");
-                                break;
-
-                            case 7: // Informationstelegramm
-                                gutBox = SendInfoTelegramm(Cmd.Text);
-                                break;
-
-                            default:
-
-                                break;
-                        }
-                    }
-                    else // Cmd.bFehler
-                    {
-                        // A telegram with a receive error resets the command state before it is
-                        // rejected. Type 6 is the only type whose text goes back in the negative
-                        // acknowledgement.
-                        SetResetState();
-
-                        if (Cmd.Cmd != 6)
-                        {
-                            SendQuittierung(Cmd.Cmd, false, "");
-                        }
-                        else
-                        {
-                            SendQuittierung(6, false, Cmd.Text);
-                        }
-                        goodBox.Visible = false;
-                        badBox.Visible = true;
-                    }
-
-                    // The indicator update below overrides any box state set inside the switch, so
-                    // gutBox decides what is shown for each command.
-                    UpdateControlText();
-
-                    if (gutBox)
-                    {
-                        goodBox.Visible = true;
-                        badBox.Visible = false;
-                    }
-                    else
-                    {
-                        goodBox.Visible = false;
-                        badBox.Visible = true;
-                    }                    
-                }
-
-                bProtokollAktiv = false;
-                return true;
-            }
-            catch (Exception ex)
-            {
-                // On any exception the open serial link is toggled through the connect button
-                // handler before the error is shown. A CAN link is not touched here, unlike in
-                // UpdateBereichBox.
-                if (ComConnected)
-                    ConnectBtn_Click(null, null);
-                MessageBox.Show("WorkProtocoll :  " + ex.Message);
-                ShowFehlermeldung(202, 231, 0, 0,
-                                    MessageBoxIcon.Warning);
-                bProtokollAktiv = false;
-                return false;
-            }
-        }
-
-        
-        private bool SendInfoTelegramm(String csCmd)
-        {
-            String csInfoCmd = "";
-            // Over CAN the info number sits at characters 3 to 5 of the command text, while over
-            // the serial line the whole text is the number; Int32.Parse throws on text with no
-            // number, and that exception leaves this method.
-            if (CanConnected)
-                csInfoCmd = csCmd.Substring(3, 3);
-            else if (ComConnected)
-                csInfoCmd = csCmd;
-            else
-                return false;
-
-            String csInfo = "";
-            bProtokollAktiv = true;
-
-            switch (Int32.Parse(csInfoCmd))
-            {
-                case 1: //Fahrzeugnummer
-                    csInfo = "i;001;" + csFzgNummer + ";";
-                    break;
-                case 2: //Betriebsstunden, Wartungsinterval, Stunden bis Wartung
-                    csInfo = "i;002;" + String.Format("{0:D6};{1:D5};{2:D5};", nBetriebsStd_I, nWartungsInterval, nStdBisWartung);
-                    break;
-                case 3: //Temperaturwerte Fahrmotor, Pumpenmotor
-                    // The sign is written by hand because D3 only pads digits: -5 formats as
-                    // "-005" but +5 formats as "005", so a '+' is put in front of non-negative
-                    // values to keep both fields the same shape, for example "+025;-005;".
-                    if (ntempFahrmotor < 0)
-                    {                        
-                        if (ntempPumpenmotor < 0)
-                        {
-                            csInfo = "i;003;" + String.Format("{0:D3};{1:D3};", ntempFahrmotor, ntempPumpenmotor);
-                        }
-                        else
-                        {
-                            csInfo = "i;003;" + String.Format("{0:D3};", ntempFahrmotor) + String.Format("+{0:D3};", ntempPumpenmotor);
-                        }
-                    }
-                    else
-                    {
-                        if (ntempPumpenmotor < 0)
-                        {
-                            csInfo = "i;003;+" + String.Format("{0:D3};", ntempFahrmotor) + String.Format("{0:D3};", ntempPumpenmotor);
-                        }
-                        else
-                        {
-                            csInfo = "i;003;+" + String.Format("{0:D3};+{1:D3};", ntempFahrmotor, ntempPumpenmotor);
-                        }
-                    }
-                    break;
-                default:
-                    goodBox.Visible = false;
-                    badBox.Visible = true;
-                    return false;
-            }
-
-            // The length prefix counts itself (2 digits) plus 2 more, so for "i;001;123;" (10
-            // chars) the prefix is "14" and the sent frame is "14i;001;123;".
-            int nLength = csInfo.Length + 4;
-            String csLength = String.Format("{0:D2}", nLength);
-            String csSend = csLength + csInfo;
-
-            if (CanConnected)
-            {
-                char[] arrChar = csSend.ToCharArray();
-                // Over CAN the frame goes out as one SDO segment write with no STX/ETX or
-                // angle-bracket framing; framing is only added on the serial path.
-                SdoClient.WriteSegment(SdoIndex, 0x00, arrChar);
-                SetText(csSend, true);
-                goodBox.Visible = true;
-                badBox.Visible = false;
-                bProtokollAktiv = false;
-                return true;
-            }
-            else if(ComConnected)
-            {
-                byte[] arrSTXBytes = { 0x02 };
-                byte[] arrETXBytes = { 0x03 };
-
-                // EtxStx picks the serial framing: ASCII '<' and '>' around the frame, or the STX
-                // (0x02) and ETX (0x03) control bytes. The opening and closing markers must always
-                // match the same mode.
-                if (EtxStx == false)
-                {
-                    ComPort.Write("<");
-                }
-                else
-                {
-                    ComPort.Write(arrSTXBytes, 0, 1);
-                }
-                ComPort.Write(csSend);
-                if (EtxStx == false)
-                {
-                    ComPort.Write(">");
-                }
-                else
-                {
-                    ComPort.Write(arrETXBytes, 0, 1);
-                }
-
-                if (EtxStx == false)
-                    SetText("<" + csSend + ">", true);
-                else
-                    SetText("<STX>" + csSend + "<ETX>", true);
-            }            
-
-            return true;
-        }
-
-
         private void LoadDefData(String filename)
         {
             try
@@ -932,6 +626,595 @@ namespace RENRIREN_NAV_Simulator
                 UpdateControlText();
             }
             catch { }
+        }
+
+        /// <summary>
+        /// Validates a target position (b=area, z=row, s=column, p=place, e=level) against the
+        /// loaded layout and builds csSollPosition as ";b;z;s;p;e;". Each field is looked up by its
+        /// symbol string in a comma-separated SymbolList entry, and the index found there is used
+        /// as the id for the next lookup.
+        /// </summary>
+        private bool CreateSollString(bool bMitSaule, string b, string z, string s, string p, string e)
+        {
+            int nBereich;
+            string[] csBereich;
+            int nBereichIndex;
+            int nTyp;
+            int nSaeIndex;
+            int nSaeAnz;
+            int saeule;
+            int nKreis = 0;
+            int nZfID;
+            int nZzID;
+            try
+            {
+                nBereich = 0;
+                if (Whc == null)
+                {
+                    return false;
+                }
+                if (Whc.LagerError)
+                {
+                    return false;
+                }
+                // A number range above 50 has no SymbolList entry. UpdateComboDefault builds the
+                // lists for those ranges itself, so a typed area cannot be checked against them
+                // here.
+                if (Whc.BereichsNrKr > 50)
+                {
+                    csSollPosition = ";?;?;?;?;?;";
+                    return false;
+                }
+                // SymbolList is 1-based through BereichsNrKr, so an index of Count or more would
+                // throw below.
+                if (Whc.BereichsNrKr > Whc.SymbolList.Count || Whc.MaxBereiche < 1)
+                {
+                    labelSBereich.ForeColor = Color.Red;
+                    labelSZeile.ForeColor = Color.Red;
+                    labelSSaule.ForeColor = Color.Red;
+                    labelSPlatz.ForeColor = Color.Red;
+                    labelSEbene.ForeColor = Color.Red;
+                    csSollPosition = ";?;?;?;?;?;";
+                    FehlerComboBox.SelectedIndex = 2;
+                    return false;
+                }
+                // The area's index in its symbol list becomes the area index for all later
+                // ZB/ZT/ZZ tables. A symbol listed twice always resolves to its first occurrence.
+                csBereich = ((string)Whc.SymbolList[Whc.BereichsNrKr - 1]).Split(',');
+                nBereich = Array.IndexOf(csBereich, b);
+                // The comparison is "<", so an index equal to MaxBereiche still counts as valid.
+                if (nBereich < 0 || Whc.MaxBereiche < nBereich)
+                {
+                    labelSBereich.ForeColor = Color.Red;
+                    labelSZeile.ForeColor = Color.Red;
+                    labelSSaule.ForeColor = Color.Red;
+                    labelSPlatz.ForeColor = Color.Red;
+                    labelSEbene.ForeColor = Color.Red;
+                    FehlerComboBox.SelectedIndex = 2;
+                    csSollPosition = ";?;?;?;?;?;";
+                    return false;
+                }
+                // nBereich is reused as the scratch index for every later lookup, so the area
+                // index is kept here before it gets overwritten.
+                nBereichIndex = nBereich;
+                nTyp = Whc.ZB[nBereichIndex];
+                if (nTyp < 1 || nTyp > Whc.SymbolList.Count)
+                {
+                    labelSBereich.ForeColor = Color.Green;
+                    labelSZeile.ForeColor = Color.Red;
+                    labelSSaule.ForeColor = Color.Red;
+                    labelSPlatz.ForeColor = Color.Red;
+                    labelSEbene.ForeColor = Color.Red;
+                    csSollPosition = ";" + b + ";?;?;?;?;";
+                    FehlerComboBox.SelectedIndex = 2;
+                    return false;
+                }
+                string[] csZeile = ((string)Whc.SymbolList[nTyp - 1]).Split(',');
+                nBereich = Array.IndexOf(csZeile, z);
+                if (nBereich < 0 || Whc.MaxZeilen[nBereichIndex] < nBereich)
+                {
+                    labelSBereich.ForeColor = Color.Green;
+                    labelSZeile.ForeColor = Color.Red;
+                    labelSSaule.ForeColor = Color.Red;
+                    labelSPlatz.ForeColor = Color.Red;
+                    labelSEbene.ForeColor = Color.Red;
+                    csSollPosition = ";" + b + ";?;?;?;?;";
+                    FehlerComboBox.SelectedIndex = 2;
+                    return false;
+                }
+                // The row's index is used as the row argument for every later GetNummernKreis and
+                // GetMaxFelder call.
+                nSaeIndex = nBereich;
+                // With no column given, nSaeAnz stays 1 and is used as the column for the level
+                // lookup.
+                nSaeAnz = 1;
+                if (bMitSaule)
+                {
+                    nKreis = Whc.GetNummernKreis(Whc.ZT[nBereichIndex], nSaeIndex);
+                    if (nKreis < 1 || nKreis > Whc.SymbolList.Count)
+                    {
+                        labelSBereich.ForeColor = Color.Green;
+                        labelSZeile.ForeColor = Color.Green;
+                        labelSSaule.ForeColor = Color.Red;
+                        labelSPlatz.ForeColor = Color.Red;
+                        labelSEbene.ForeColor = Color.Red;
+                        csSollPosition = ";" + b + ";" + z + ";?;?;?;";
+                        FehlerComboBox.SelectedIndex = 2;
+                        return false;
+                    }
+                    string[] csSaeule = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
+                    nBereich = Array.IndexOf(csSaeule, s);
+                    if (nBereich < 0 || Whc.GetMaxFelder(nBereichIndex, nSaeIndex) < nBereich)
+                    {
+                        labelSBereich.ForeColor = Color.Green;
+                        labelSZeile.ForeColor = Color.Green;
+                        labelSSaule.ForeColor = Color.Red;
+                        labelSPlatz.ForeColor = Color.Red;
+                        labelSEbene.ForeColor = Color.Red;
+                        csSollPosition = ";" + b + ";" + z + ";?;?;?;";
+                        FehlerComboBox.SelectedIndex = 2;
+                        return false;
+                    }
+                    csSollPosition = ";" + b + ";" + z + ";" + s + ";";
+                    // The column's symbol index is taken as the column number for ZF lookups.
+                    nSaeAnz = nBereich;
+                }
+                else
+                {
+                    csSollPosition = ";" + b + ";" + z + ";*;";
+                }
+                // The place is tried in three sources in turn: the rack front zone (column 0), the
+                // regular column, and the rear transfer place. The first match sets bRegVort.
+                int nZielpos = -1;
+                int nCount = 0;
+                bool bRegVort = false;
+                // The front-zone place is looked up in column 0 of the row. If it matches, nCount
+                // becomes the front-zone place index.
+                if (Whc.MitRegalvorzone(nBereichIndex, nSaeIndex))
+                {
+                    nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                    nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], 0);
+                    nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 0);
+                    // This has no range check on nKreis. A value of 0 or one above Count throws
+                    // and ends in the catch, which marks every field red.
+                    string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
+                    nBereich =  Array.IndexOf(csEbene, p);
+                    if (nBereich > -1)
+                    {
+                        csSollPosition += p;
+                        nCount = nBereich;
+                        bRegVort = true;
+                    }
+
+                }
+                // bRegVort here only means "place already found". It no longer refers to the front
+                // zone.
+                if (!bRegVort)
+                {
+                    if (bMitSaule)
+                    {
+                        nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                        nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeAnz);
+                        nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 0);
+                    }
+                    else
+                    {
+                        nKreis = Whc.GetNummernKreis(Whc.ZT[nBereichIndex], nSaeIndex);
+                    }
+                    if (nKreis < 1 || nKreis > Whc.SymbolList.Count)
+                    {
+                        labelSBereich.ForeColor = Color.Green;
+                        labelSZeile.ForeColor = Color.Green;
+                        labelSSaule.ForeColor = Color.Red;
+                        labelSPlatz.ForeColor = Color.Red;
+                        labelSEbene.ForeColor = Color.Red;
+                        csSollPosition += "?;?;";
+                        FehlerComboBox.SelectedIndex = 2;
+                        return false;
+                    }
+                    string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
+                    nBereich = Array.IndexOf(csEbene, p);
+                    if (nBereich > -1)
+                    {
+                        csSollPosition += p;
+                        nCount = nBereich;
+                        bRegVort = true;
+                    }
+                }
+                // This only applies without an explicit column: a place that is not found normally
+                // may be the rear transfer place in the last column.
+                if (!bRegVort && !bMitSaule && Whc.UebergabeHinten(nBereichIndex, nSaeIndex))
+                {
+                    // Example: GetMaxFelder = 12 with a front zone gives nZielpos = 11, because
+                    // column 0 is taken by the front zone.
+                    nZielpos = Whc.GetMaxFelder(nBereichIndex, nSaeIndex);
+                    if (Whc.MitRegalvorzone(nBereichIndex, nSaeIndex))
+                    {
+                        nZielpos--;
+                    }
+                    nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                    nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nZielpos);
+                    // The rear column is only searched when it uses a different number range from
+                    // the one already tried, so the same list is not checked twice.
+                    if (nKreis != Whc.GetNummernKreis(Whc.FT[nZfID], 0))
+                    {
+                        string[] csEbene = ((string)Whc.SymbolList[Whc.GetNummernKreis(Whc.FT[nZfID], 0) - 1]).Split(',');
+                        nBereich = Array.IndexOf(csEbene, p);
+                        if (nBereich > -1)
+                        {
+                            csSollPosition += p;
+                            nSaeAnz = nZielpos;
+                            // nCount is placed just past the last regular compartment. Example: 40
+                            // compartments plus a front zone gives 41.
+                            nCount = Whc.GetAnzGesamtFaecher(nBereichIndex, nSaeIndex);
+                            if (Whc.MitRegalvorzone(nBereichIndex, nSaeIndex))
+                            {
+                                nCount++;
+                            }
+                            bRegVort = true;
+                        }
+                    }
+                }
+                if (!bRegVort)
+                {
+                    labelSBereich.ForeColor = Color.Green;
+                    labelSZeile.ForeColor = Color.Green;
+                    labelSSaule.ForeColor = Color.Green;
+                    labelSPlatz.ForeColor = Color.Red;
+                    labelSEbene.ForeColor = Color.Red;
+                    csSollPosition += "?;?;";
+                    FehlerComboBox.SelectedIndex = 2;
+                    return false;
+                }
+                // The level is resolved first through nCount, which is the place index in the
+                // place-numbered case. If that fails, it is resolved again through the real
+                // column.
+                nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nCount);
+                // Argument 1 selects the level number range of the compartment type, while 0 is
+                // used for places.
+                nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
+                if (nKreis > 0 && nKreis <= Whc.SymbolList.Count)
+                {
+                    string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
+                    nBereich = Array.IndexOf(csEbene, e);
+                    if (nBereich > -1)
+                    {
+                        labelSBereich.ForeColor = Color.Green;
+                        labelSZeile.ForeColor = Color.Green;
+                        labelSSaule.ForeColor = Color.Green;
+                        labelSPlatz.ForeColor = Color.Green;
+                        labelSEbene.ForeColor = Color.Green;
+                        csSollPosition += ";" + e + ";";
+                        return true;
+                    }
+                }
+                // Second attempt: with a column, use nSaeAnz. Without one, map the place index to
+                // its column through GetSaeule.
+                if (bMitSaule)
+                {
+                    nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeAnz);
+                    nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
+                }
+                else
+                {
+                    saeule = Whc.GetSaeule(nBereichIndex, nSaeIndex, nCount);
+                    nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], saeule);
+                    nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
+                }
+                if (nKreis > 0 && nKreis <= Whc.SymbolList.Count)
+                {
+                    string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
+                    nBereich = Array.IndexOf(csEbene, e);
+                    if (nBereich > -1)
+                    {
+                        labelSBereich.ForeColor = Color.Green;
+                        labelSZeile.ForeColor = Color.Green;
+                        labelSSaule.ForeColor = Color.Green;
+                        labelSPlatz.ForeColor = Color.Green;
+                        labelSEbene.ForeColor = Color.Green;
+                        csSollPosition += ";" + e + ";";
+                        return true;
+                    }
+                }
+                // Every field but the level is valid, so FehlerComboBox shows entry 4 and not 2.
+                labelSBereich.ForeColor = Color.Green;
+                labelSZeile.ForeColor = Color.Green;
+                labelSSaule.ForeColor = Color.Green;
+                labelSPlatz.ForeColor = Color.Green;
+                labelSEbene.ForeColor = Color.Red;
+                csSollPosition += ";?;";
+                FehlerComboBox.SelectedIndex = 4;
+                return false;
+            }
+            catch
+            {
+                labelSBereich.ForeColor = Color.Red;
+                labelSZeile.ForeColor = Color.Red;
+                labelSSaule.ForeColor = Color.Red;
+                labelSPlatz.ForeColor = Color.Red;
+                labelSEbene.ForeColor = Color.Red;
+                csSollPosition = ";?;?;?;?;?;";
+                return false;
+            }
+        }
+        /// <summary>
+        /// Adds to strEbene the level symbols of the compartment type at area b, row z, column s.
+        /// Symbols already present are skipped, so the list is a union over all calls.
+        /// </summary>
+        private bool AddEbenen(int b, int z, int s)
+        {
+            int fachTyp;
+            if (Whc == null)
+            {
+                return false;
+            }
+            if (Whc.LagerError)
+            {
+                return false;
+            }
+            int zzId = Whc.GetNummernKreis(Whc.ZZ[b], z);
+            int zfId = Whc.GetNummernKreis(Whc.ZF[zzId], s);
+            fachTyp = Whc.GetNummernKreis(Whc.FT[zfId], 1);
+            // A compartment with no level range counts as success and adds nothing.
+            if (fachTyp < 1)
+                return true;
+            if (fachTyp <= Whc.SymbolList.Count)
+            {
+                string[] ebenen = ((string)Whc.SymbolList[fachTyp - 1]).Split(',');
+                // Starts at 1. Entry 0 is the special level, which UpdateEbeneBox only adds when
+                // bSonderebene is set.
+                for (int e = 1; e < ebenen.Length; e++)
+                {
+                    if (strEbene.IndexOf(ebenen[e]) == -1)
+                    {
+                        strEbene.Add(ebenen[e]);
+                    }
+                }
+                return true;
+            }
+            // A range beyond SymbolList, including the predefined ranges above 50, gives false.
+            return false;
+        }
+        /// <summary>
+        /// Refills EbeneBox for the current target. Without XXL format it uses the fixed list 0–20.
+        /// Any exception is swallowed, which leaves the box partly filled.
+        /// </summary>
+        private void UpdateEbeneBox()
+        {
+            try
+            {
+                if (!XxlFormatChk.Checked)
+                {
+                    UpdateComboDefault(EbeneBox, 63);
+                    UpdateControlText();
+                    return;
+                }
+                if (Whc == null)
+                {
+                    return;
+                }
+                if (Whc.LagerError)
+                {
+                    return;
+                }
+                // SollBereich and SollZeile are 1-based here. bVirtuelleZeile uses them minus 1,
+                // while ZZ and Platznummerierung take them unchanged.
+                if ((SollBereich > 0) && (SollZeile > 0))
+                {
+                    EbeneBox.Items.Clear();
+                    // A virtual row has no levels. The placeholder item keeps SollEbene at 1, and
+                    // UpdateControlText is not called.
+                    if (Whc.bVirtuelleZeile[SollBereich - 1, SollZeile - 1])
+                    {
+                        EbeneBox.Items.Add("- - - - -");
+                        SollEbene = 1;
+                        EbeneBox.SelectedIndex = 0;
+                        return;
+                    }
+                    bPlatznummerierung = Whc.Platznummerierung(SollBereich, SollZeile);
+                    int nSaeIndex = 0;
+                    int nSaeAnz;
+                    int nKreis = Whc.GetNummernKreis(Whc.ZZ[SollBereich], SollZeile);
+                    int nKr;
+                    // The transfer place always resolves through column 0, and GetAnzEbenen is
+                    // asked with column 0.
+                    if (bUebergabeSelected)
+                    {
+                        nSaeAnz = 0;
+                        nSaeIndex = Whc.GetNummernKreis(Whc.ZF[nKreis], 0);
+                        nKr = Whc.GetNummernKreis(Whc.FT[nSaeIndex], 1);
+                    }
+                    else
+                    {
+
+                        if (!bPlatznummerierung)
+                        {
+                            nSaeIndex = Whc.GetNummernKreis(Whc.ZF[nKreis], SollSaeule);
+                            nSaeAnz = SollSaeule;
+                            nKr = Whc.GetNummernKreis(Whc.FT[nSaeIndex], 1);
+                        }
+                        else
+                        {
+                            // With place numbering the column comes from the place number
+                            // SollFach.
+                            nSaeAnz = Whc.GetSaeule(SollBereich, SollZeile, SollFach);
+                            nSaeIndex = Whc.GetNummernKreis(Whc.ZF[nKreis], nSaeAnz);
+                            nKr = Whc.GetNummernKreis(Whc.FT[nSaeIndex], 1); // Ebene
+                        }
+                    }
+                    if (nKr > 0)
+                    {
+                        int anzEbenen = Whc.GetAnzEbenen(SollBereich, SollZeile, nSaeAnz);
+                        // Ranges above 50 are predefined lists built by UpdateComboDefault, and
+                        // there the anzEbenen limit does not apply.
+                        if (nKr > 50)
+                        {
+                            UpdateComboDefault(EbeneBox, nKr);
+                        }
+                        else if (nKr <= Whc.SymbolList.Count)
+                        {
+                            string[] csEbene = ((string)Whc.SymbolList[nKr - 1]).Split(',');
+                            // j <= anzEbenen caps the list at the configured level count for that
+                            // column, even when the range defines more symbols.
+                            for (int j = 1; j < csEbene.Length && j <= anzEbenen; j++)
+                            {
+                                if (EbeneBox.FindStringExact(csEbene[j]) == -1)
+                                {
+                                    EbeneBox.Items.Add(csEbene[j]);
+                                }
+                            }
+                            // nSaeIndex holds the compartment id at this point, not a column
+                            // index, so HoehenTyp is indexed by compartment.
+                            int nEbIndex = Whc.HoehenTyp[nSaeIndex];
+                            if (Whc.bSonderebene[nEbIndex])
+                            {
+                                if (EbeneBox.FindStringExact(csEbene[0]) == -1)
+                                {
+                                    EbeneBox.Items.Add(csEbene[0]);
+                                }
+                            }
+                        }
+                        // The first entry is always preselected, and SollEbene is set to 1 to
+                        // match.
+                        if (EbeneBox.Items.Count > 0)
+                        {
+                            EbeneBox.SelectedIndex = 0;
+                            SollEbene = 1;
+                        }
+                    }
+                }
+                UpdateControlText();
+            }
+            catch
+            {
+            }
+        }
+
+        // falls keine vlf-Konfiguration geladen wurde Defaultbox aufbauen
+        private void UpdateComboDefault(System.Windows.Forms.ComboBox box, int nr)
+        {
+            char buchst;
+            try
+            {
+                box.Items.Clear();
+                // nr is a number range id above 50, plus 63 for the plain 0–20 level list. Any
+                // other value leaves the box empty.
+                switch (nr)
+                {
+                    case 51:
+                        //2cm   1 - 99 K           
+                        int nSaeule;
+                        for (nSaeule = 1; nSaeule < 100; nSaeule++)
+                        {
+                            box.Items.Add(string.Format("{0}", nSaeule));
+                        }
+                        break;
+                    case 52:
+                        //1cm  99 - 1 A
+                        int nSaeule1z1;
+                        for (nSaeule1z1 = 99; nSaeule1z1 > 0; nSaeule1z1--)
+                        {
+                            box.Items.Add(string.Format("{0}", nSaeule1z1));
+                        }
+                        break;
+                    case 53:
+                        //2cm z100D:1 - 98 K                         
+                        int nSaeule100D;
+                        // Odd numbers only: 1, 3, … 97 gives 49 entries.
+                        for (nSaeule100D = 1; nSaeule100D < 99; nSaeule100D = nSaeule100D + 2)
+                        {
+                            box.Items.Add(string.Format("{0}", nSaeule100D));
+                        }
+                        break;
+                    case 54:
+                        //2cm   1 - 98 Silo 100cm B
+                        int nSaeuleSilo;
+                        for (nSaeuleSilo = 1; nSaeuleSilo < 99; nSaeuleSilo++)
+                        {
+                            // The counter is raised both here and in the loop header, so the items
+                            // are the even numbers 2, 4, … 98.
+                            nSaeuleSilo = nSaeuleSilo + 1;
+                            box.Items.Add(string.Format("{0}", nSaeuleSilo));
+                        }
+                        break;
+                    case 55:
+                        //2cm  99 - 1 A Silo 75cm A1
+                        int nSaeuleSilo75;
+                        // Odd numbers counting down: 99, 97, … 1.
+                        for (nSaeuleSilo75 = 99; nSaeuleSilo75 > 0; nSaeuleSilo75 = nSaeuleSilo75 - 2)
+                        {
+                            box.Items.Add(string.Format("{0}", nSaeuleSilo75));
+                        }
+                        break;
+                    case 56:
+                        //2cm  99 - 1 Silo 50cm               
+                        int nSaeuleSilo50;
+                        for (nSaeuleSilo50 = 99; nSaeuleSilo50 > 0; nSaeuleSilo50--)
+                        {
+                            // The decrement here plus the one in the header gives the even numbers
+                            // 98, 96, … 0, and 0 is included.
+                            nSaeuleSilo50--;
+                            box.Items.Add(string.Format("{0}", nSaeuleSilo50));
+                        }
+                        break;
+                    case 57:
+                        //2cm   A - Z
+                        buchst = 'A';
+                        for (int i = 0; i < 26; i++)
+                        {
+                            box.Items.Add(string.Format("{0}", buchst));
+                            buchst++;
+                        }
+                        break;
+                    case 58:
+                        //rev. Würfel 1cm   Z - A
+                        buchst = 'Z';
+                        for (int i = 0; i < 26; i++)
+                        {
+                            box.Items.Add(string.Format("{0}", buchst));
+                            buchst--;
+                        }
+                        break;
+                    case 60:
+                        //2cm   1-99
+                        int nSaeuleNr;
+                        for (nSaeuleNr = 1; nSaeuleNr < 100; nSaeuleNr++)
+                        {
+                            box.Items.Add(string.Format("{0}", nSaeuleNr));
+                        }
+                        break;
+                    case 61:
+                        // nc1regal  1-10
+                        int nSaeuleRC;
+                        for (nSaeuleRC = 1; nSaeuleRC <= 10; nSaeuleRC++)
+                        {
+                            box.Items.Add(string.Format("{0}", nSaeuleRC));
+                        }
+                        break;
+                    case 62: //*** * 01 - 99
+                        //1. Auswahlzeile: Poollager
+                        box.Items.Add("***");
+                        //2. Auswahlzeile: Spiralenförderer
+                        box.Items.Add("**-");
+                        int nZahl;
+                        for (nZahl = 0; nZahl < 100; nZahl++)
+                        {
+                            box.Items.Add(string.Format("{0}", nZahl));
+                        }
+                        break;
+                    case 63: //0 - 20 Ebenen
+                        int ebene;
+                        for (ebene = 0; ebene <= 20; ebene++)
+                        {
+                            box.Items.Add(string.Format("{0}", ebene));
+                        }
+                        break;
+                }
+            }
+            catch
+            {
+            }
         }
     }
 }

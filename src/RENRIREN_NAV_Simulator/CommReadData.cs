@@ -4,44 +4,6 @@ using System.Linq;
 
 namespace RENRIREN_NAV_Simulator
 {
-
-    public partial class TerminalForm : System.Windows.Forms.Form
-    {
-        private delegate void SetTextCallback(string text, bool trans);
-    }
-
-
-    public class Teledata
-    {
-        public int saeule;
-        public int fach;
-        public int ebene;
-
-        public Teledata(int s, int f, int e)
-        {
-            saeule = s;
-            fach = f;
-            ebene = e;
-        }
-    }
-
-
-    public class CustomEventArgs : EventArgs
-    {
-        private string message;
-
-        public CustomEventArgs(string s)
-        {
-            message = s;
-        }
-
-        public string Message
-        {
-            get { return message; }
-            set { message = value; }
-        }
-    }
-
     public class Kommando
     {
         private int cmd;
