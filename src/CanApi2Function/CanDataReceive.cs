@@ -1,5 +1,3 @@
-using System.Timers;
-
 namespace CanApi2Function
 {
     /// <summary>

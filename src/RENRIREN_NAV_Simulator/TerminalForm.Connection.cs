@@ -4,9 +4,6 @@ using System.IO.Ports;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-// für USB-CANI
-using CanApi2Function;
-using SdoFunction;
 namespace RENRIREN_NAV_Simulator
 {
     public partial class TerminalForm : System.Windows.Forms.Form

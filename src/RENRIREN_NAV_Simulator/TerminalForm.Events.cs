@@ -4,14 +4,8 @@
 
 
 using System;
-using System.Xml.XPath;
-using System.Xml.Xsl;
 using System.IO;
-using System.IO.Ports;
-using System.Drawing;
 using System.Windows.Forms;
-using System.Drawing.Printing;
-using System.Linq;
 using SdoFunction;
 
 

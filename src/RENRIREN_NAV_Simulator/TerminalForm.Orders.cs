@@ -1,9 +1,7 @@
 using System;
-using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
-using System.IO.Ports;
 
 namespace RENRIREN_NAV_Simulator
 {

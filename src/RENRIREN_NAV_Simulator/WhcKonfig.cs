@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Windows.Forms;
 
 namespace RENRIREN_NAV_Simulator
 {

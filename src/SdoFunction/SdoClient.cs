@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CanApi2Function;
-using System.IO.Ports;
 using static CanApi2;
 
 namespace SdoFunction

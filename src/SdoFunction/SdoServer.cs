@@ -1,6 +1,3 @@
-using System;
-
-using System.Windows.Forms;
 using CanApi2Function;
 using static CanApi2;
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using RENRIREN_NAV_Simulator;
 using RENRIREN_NAV_Simulator.Properties;
 using Xunit;
 
