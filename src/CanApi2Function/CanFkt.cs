@@ -68,7 +68,7 @@ namespace CanApi2Function
         {
             while (true)
             {
-                if (this.canRead(ref this.RxMsg) == 0)
+                if (this.canRead(ref this.RxMsg) == CanApi2.ERR_OK)
                 {
                     if (this.CanDataRx != null)
                     {
@@ -97,7 +97,7 @@ namespace CanApi2Function
             try
             {
                 UInt32 Result = CanApi2.RegisterClient(RegisterName, 0, out m_hClient);
-                if (Result == 0)
+                if (Result == CanApi2.ERR_OK)
                 {
                     registered = true;
                 }
@@ -143,8 +143,8 @@ namespace CanApi2Function
 
         public bool createNewNet(byte hNet, string NetName)
         {
-            UInt32 Result = CanApi2.RegisterNet(hNet, NetName, 0, 284);
-            if (Result == 0)
+            UInt32 Result = CanApi2.RegisterNet(hNet, NetName, 0, CanApi2.BAUD_250K);
+            if (Result == CanApi2.ERR_OK)
                 return true;
             else
                 return false;
@@ -153,7 +153,7 @@ namespace CanApi2Function
         public void deleteNewNet(byte hNet)
         {
             UInt32 Result = CanApi2.RemoveNet(hNet);
-            if (Result == 0)
+            if (Result == CanApi2.ERR_OK)
                 this.registered = false;
         }
 
@@ -170,13 +170,13 @@ namespace CanApi2Function
                 UInt32 la;
                 // A net counts as present only when its hardware query succeeds; only then is its
                 // name read into the 41-character buffer.
-                for (int i = 0; i <= 32; i++)
+                for (int i = 0; i <= CanApi2.MAX_HCANNET; i++)
                 {
-                     la = CanApi2.GetNetParam((byte)i, (ushort)19, out HW, (ushort)0x00);
-                     if (la == 0)
+                     la = CanApi2.GetNetParam((byte)i, CanApi2.PARAM_NETHW, out HW, 0);
+                     if (la == CanApi2.ERR_OK)
                      {
-                         la = CanApi2.GetNetParam((byte)i, (ushort)3, temp, (ushort)41);
-                         if (la == 0)
+                         la = CanApi2.GetNetParam((byte)i, CanApi2.PARAM_NAME, temp, 41);
+                         if (la == CanApi2.ERR_OK)
                          {
                              netnames[i] = temp.ToString();
                          }
@@ -200,7 +200,7 @@ namespace CanApi2Function
             }
             UInt32 Result = CanApi2.ConnectToNet(m_hClient, net, out this.m_hNet);
 
-            if (Result == 0)
+            if (Result == CanApi2.ERR_OK)
             {
                 CanApi2.TCANMsg myFilterFrom = new CanApi2.TCANMsg();
                 myFilterFrom.ID = (UInt32)0; 
@@ -209,11 +209,11 @@ namespace CanApi2Function
  
                 // Opens the filter to every identifier from 0 up to the largest 29-bit extended
                 // ID, so all frames reach Read.
-                Result = CanApi2.SetClientFilter(m_hClient, m_hNet, 0x01, (uint)0, 0x1fffffff);
+                Result = CanApi2.SetClientFilter(m_hClient, m_hNet, 0x01, 0, CanApi2.MAX_EXTENDED_ID);
 
                 int HWType = 0;
-                Result = CanApi2.GetNetParam(m_hNet, (ushort)19, out HWType, (ushort)0x00); 
-                if (Result == 0)
+                Result = CanApi2.GetNetParam(m_hNet, CanApi2.PARAM_NETHW, out HWType, 0); 
+                if (Result == CanApi2.ERR_OK)
                     this.m_hHw = (byte)HWType;
 
                 connected = true;
@@ -256,7 +256,7 @@ namespace CanApi2Function
             byte Msgs;
 
             UInt32 Result = CanApi2.Read(m_hClient, out myMsg, out Msgs, out TS);
-            if (Result == 0)
+            if (Result == CanApi2.ERR_OK)
             {
                 RecvCnt++;
             }

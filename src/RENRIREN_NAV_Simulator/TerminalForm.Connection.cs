@@ -217,10 +217,10 @@ namespace RENRIREN_NAV_Simulator
                         // CAN frames carry no STX/ETX framing, so it is switched off here.
                         EtxStx = false;
                         NetBox.Enabled = false;
-                        // The SDO server (118) receives telegrams through RecvSdoData, and the
-                        // client (117) sends them. Both share gCanFkt.
-                        SdoServer = new SdoFunction.SdoServer(118u, gCanFkt, new SdoFunction.ServerDataReceiveEventHandler(RecvSdoData));
-                        SdoClient = new SdoFunction.SdoClient(117u, gCanFkt);
+                        // The SDO server (SdoServerId) receives telegrams through RecvSdoData, and
+                        // the client (SdoClientId) sends them. Both share gCanFkt.
+                        SdoServer = new SdoFunction.SdoServer(SdoServerId, gCanFkt, new SdoFunction.ServerDataReceiveEventHandler(RecvSdoData));
+                        SdoClient = new SdoFunction.SdoClient(SdoClientId, gCanFkt);
                         SendFBtn.Enabled = false;
                         SatusBtn.Enabled = true;
                         BetriebsdatenBtn.Enabled = true;

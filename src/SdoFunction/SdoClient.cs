@@ -405,7 +405,7 @@ namespace SdoFunction
             TxMsg.Data[6] = (byte)((value >> 16) & 0xff);
             TxMsg.Data[7] = (byte)((value >> 24) & 0xff);
 
-            if (Can.canSend(ref TxMsg) == 0)
+            if (Can.canSend(ref TxMsg) == ERR_OK)
             {
                 //1 WriteDoubleWord
                 Status = SDOStatus.SDO_WRITE;
@@ -444,7 +444,7 @@ namespace SdoFunction
             TxMsg.Data[6] = 0;
             TxMsg.Data[7] = 0;
 
-            if (Can.canSend(ref TxMsg) == 0)
+            if (Can.canSend(ref TxMsg) == ERR_OK)
             {
                 //1 WriteWord
                 Status = SDOStatus.SDO_WRITE;
@@ -481,7 +481,7 @@ namespace SdoFunction
             TxMsg.Data[6] = 0;
             TxMsg.Data[7] = 0;
 
-            if (Can.canSend(ref TxMsg) == 0)
+            if (Can.canSend(ref TxMsg) == ERR_OK)
             {
                 //1 WriteByte
                 Status = SDOStatus.SDO_WRITE;
@@ -521,7 +521,7 @@ namespace SdoFunction
                 TxMsg.Data[6] = 0;
                 TxMsg.Data[7] = 0;
 
-                if (Can.canSend(ref TxMsg) == 0)
+                if (Can.canSend(ref TxMsg) == ERR_OK)
                 {
                     //1 WriteSegment
                     OutBuffer = new byte[buffer.Length+8];
@@ -575,7 +575,7 @@ namespace SdoFunction
 
             // Status changes only on failure, so an active transfer keeps its state after a good
             // send.
-            if (Can.canSend(ref TxMsg) != 0)
+            if (Can.canSend(ref TxMsg) != ERR_OK)
             {
                 Status = SDOStatus.SDO_ERROR;
             }
@@ -600,7 +600,7 @@ namespace SdoFunction
             TxMsg.Data[6] = 0;
             TxMsg.Data[7] = 0;
 
-            if (Can.canSend(ref TxMsg) == 0)
+            if (Can.canSend(ref TxMsg) == ERR_OK)
             {
                 //1 Read
                 Status = SDOStatus.SDO_READ;

@@ -306,9 +306,9 @@ namespace SdoFunction
         //         SDO_ERROR = Write error
         private SDOStatus WriteSdoAnswer(TCANMsg msg)
         {
-            // A return value of 0 from canSend means the frame was queued; anything else is
+            // A return value of ERR_OK from canSend means the frame was queued; anything else is
             // reported as an error. Callers here ignore the result.
-            if (Can.canSend(ref msg) == 0)
+            if (Can.canSend(ref msg) == ERR_OK)
             {
                 return SDOStatus.SDO_WRITE;
             }
