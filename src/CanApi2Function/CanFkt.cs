@@ -202,11 +202,6 @@ namespace CanApi2Function
 
             if (Result == CanApi2.ERR_OK)
             {
-                CanApi2.TCANMsg myFilterFrom = new CanApi2.TCANMsg();
-                myFilterFrom.ID = (UInt32)0; 
-                CanApi2.TCANMsg myFilterTo = new CanApi2.TCANMsg();
-                myFilterTo.ID = (ushort)(0x7ff);
- 
                 // Opens the filter to every identifier from 0 up to the largest 29-bit extended
                 // ID, so all frames reach Read.
                 Result = CanApi2.SetClientFilter(m_hClient, m_hNet, 0x01, 0, CanApi2.MAX_EXTENDED_ID);
@@ -229,10 +224,9 @@ namespace CanApi2Function
 
         public void disconnect()
         {
-            UInt32 Result;
             if (this.m_hNet != 0)
             {
-                Result = CanApi2.DisconnectFromNet(m_hClient, m_hNet);
+                CanApi2.DisconnectFromNet(m_hClient, m_hNet);
                 m_hHw = 0;
                 m_hNet = 0;
                 connected = false;

@@ -309,37 +309,37 @@ namespace RENRIREN_NAV_Simulator
                         // frame.
                         if (e == 'C')
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x03;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x03;
                             m_nStatus = (int)Status.eTeleTyp;
                         }
                         else if (e == 'F')
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x01;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x01;
                             m_nStatus = (int)Status.eTeleTyp;
                         }
                         else if (e == 'A')
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x05;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x05;
                             m_nStatus = (int)Status.eTeleTyp;
                         }
                         else if (e == 'R')
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x02;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x02;
                             m_nStatus = (int)Status.eTeleTyp;
                         }
                         else if (e == 'Q')
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x04;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x04;
                             m_nStatus = (int)Status.eTeleTyp;
                         }
                         else if (e == 'I')
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x07;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x07;
                             m_nStatus = (int)Status.eTeleTyp;
                         }
                         else
                         {
-                            m_cmds[m_nNextRingBuffer].Cmd = (int)0x06;
+                            m_cmds[m_nNextRingBuffer].Cmd = 0x06;
                             m_cmds[m_nNextRingBuffer].Text = e.ToString();
                             m_nStatus = (int)Status.eFehler;
                         }
@@ -353,7 +353,7 @@ namespace RENRIREN_NAV_Simulator
                         else if (csScan[i] == '>')
                         {
                             //kein Befehl folgt
-                            if (m_cmds[m_nNextRingBuffer].Cmd == (int)0x02)
+                            if (m_cmds[m_nNextRingBuffer].Cmd == 0x02)
                             {
                                 m_cmds[m_nNextRingBuffer].bFehler = false;
                                 m_nStatus = (int)Status.eFertig;

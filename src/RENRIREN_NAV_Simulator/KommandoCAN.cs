@@ -141,7 +141,7 @@ namespace RENRIREN_NAV_Simulator
             if (csScan.Length < 3) // fehlerhafter String
             {
                 m_cmds[m_nNextRingBuffer].Cmd = 6;
-                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                m_cmds[m_nNextRingBuffer].Text = csScan;
                 m_cmds[m_nNextRingBuffer].Laenge = csScan.Length;
                 m_cmds[m_nNextRingBuffer].bFehler = true;
                 return true;
@@ -166,7 +166,7 @@ namespace RENRIREN_NAV_Simulator
                 if (csScan.Length < (l-2)) // fehlerhafter String Länge größer als Text
                 {
                     m_cmds[m_nNextRingBuffer].Cmd = 6;
-                    m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                    m_cmds[m_nNextRingBuffer].Text = csScan;
                     m_cmds[m_nNextRingBuffer].Laenge = csScan.Length-2;
                     m_cmds[m_nNextRingBuffer].bFehler = true;
                     return true;
@@ -183,7 +183,7 @@ namespace RENRIREN_NAV_Simulator
                         case 'F': // CommandCode Geschwindigkeitsparamter // mit Länge und Text in den Ringbuffer
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 1;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = l;
                                 m_cmds[m_nNextRingBuffer].bFehler = false;
                                 return true;
@@ -191,7 +191,7 @@ namespace RENRIREN_NAV_Simulator
                         case 'C': // CommandCode Einfahrbefehl
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 3;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = l;
                                 // An entry command is valid only with length 6; R needs 5 and Q
                                 // needs 7.
@@ -204,7 +204,7 @@ namespace RENRIREN_NAV_Simulator
                         case 'Q': // CommandCode Anforderung  
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 4;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = l;
                                 if (l == 7)
                                     m_cmds[m_nNextRingBuffer].bFehler = false;
@@ -215,7 +215,7 @@ namespace RENRIREN_NAV_Simulator
                         case 'R': // CommandCode Anfahrbefehl
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 2;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = l;
                                 if (l == 5)
                                     m_cmds[m_nNextRingBuffer].bFehler = false;
@@ -226,7 +226,7 @@ namespace RENRIREN_NAV_Simulator
                         case 'A': // CommandCode AntwortCAN
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 5;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = l;
                                 // Answer messages are always stored as faulty.
                                 m_cmds[m_nNextRingBuffer].bFehler = true;
@@ -235,7 +235,7 @@ namespace RENRIREN_NAV_Simulator
                         case 'I': // CommandCode Info/Telegramm 
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 7;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = l;
                                 m_cmds[m_nNextRingBuffer].bFehler = false;
                                 return true;
@@ -244,7 +244,7 @@ namespace RENRIREN_NAV_Simulator
                         default: // im Moment nur Error erkannt
                             {
                                 m_cmds[m_nNextRingBuffer].Cmd = 6;
-                                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                                m_cmds[m_nNextRingBuffer].Text = csScan;
                                 m_cmds[m_nNextRingBuffer].Laenge = csScan.Length;
                                 m_cmds[m_nNextRingBuffer].bFehler = true;
                                 return true;
@@ -255,7 +255,7 @@ namespace RENRIREN_NAV_Simulator
                 else // wenn die Anzahl außerhalb des Bereichs liegt
                 {
                     m_cmds[m_nNextRingBuffer].Cmd = 6;
-                    m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                    m_cmds[m_nNextRingBuffer].Text = csScan;
                     m_cmds[m_nNextRingBuffer].Laenge = csScan.Length;
                     m_cmds[m_nNextRingBuffer].bFehler = true;
                     return true;
@@ -264,7 +264,7 @@ namespace RENRIREN_NAV_Simulator
             else // wenn das 3. Zeichen unbekannt ist
             {
                 m_cmds[m_nNextRingBuffer].Cmd = 6;
-                m_cmds[m_nNextRingBuffer].Text = csScan.ToString();
+                m_cmds[m_nNextRingBuffer].Text = csScan;
                 m_cmds[m_nNextRingBuffer].Laenge = csScan.Length;
                 m_cmds[m_nNextRingBuffer].bFehler = true;
                 return true;

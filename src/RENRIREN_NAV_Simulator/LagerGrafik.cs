@@ -253,8 +253,8 @@ namespace RENRIREN_NAV_Simulator
 			bMitUebergabeplatz = Whc.MitRegalvorzone( Bereich, Zeile );
 			bPlatznummerierung = Whc.Platznummerierung( Bereich, Zeile );
 
-			nZeilenbreite = (double)Whc.GetZeilenbreite( Bereich, Zeile );
-			dZeilenhoehe = (double)Whc.GetZeilenHoehe( Bereich, Zeile );
+			nZeilenbreite = Whc.GetZeilenbreite( Bereich, Zeile );
+			dZeilenhoehe = Whc.GetZeilenHoehe( Bereich, Zeile );
 			// herausfinden, ob es eine grössere Sonderebene gibt.
 			int nEnde = Whc.GetMaxFelder( Bereich, Zeile );
 			int nStartNummer = Whc.GetArrayValue(Whc.BEREICH[Bereich], Zeile);
@@ -268,14 +268,14 @@ namespace RENRIREN_NAV_Simulator
 				nHoehentype[i] = Whc.HoehenTyp[nFeldtype[i]];
 				if( nMaxSonderebene < Whc.nHoeheSonderebene[nHoehentype[i]] )
 				{
-					nMaxSonderebene = (int)Whc.nHoeheSonderebene[nHoehentype[i]];
+					nMaxSonderebene = Whc.nHoeheSonderebene[nHoehentype[i]];
 				}
 			}
 			// The row height is raised to at least 50 above the highest special level. This keeps
 			// that level's line inside the drawing.
 			if( dZeilenhoehe < (nMaxSonderebene + 50) )
 			{
-				dZeilenhoehe = (double)(nMaxSonderebene + 50);
+				dZeilenhoehe = nMaxSonderebene + 50;
 			}
 		}
 
@@ -916,7 +916,6 @@ namespace RENRIREN_NAV_Simulator
 
 		private bool UpDatefachdaten( int x, int y)
 		{
-			bool nRetVal = false;
 			for( int i = 0; i < FachList.Count; i++ )
 			{
 				FachTyp MyFach = (FachTyp)FachList[i];
@@ -963,7 +962,7 @@ namespace RENRIREN_NAV_Simulator
 					}
 				}
 			}
-			return nRetVal;
+			return false;
 		}
 
 		private double nZeilenbreite;

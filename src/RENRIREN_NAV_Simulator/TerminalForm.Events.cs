@@ -25,7 +25,7 @@ namespace RENRIREN_NAV_Simulator
                 if (sender == null)
                 {
                     sLagerPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\whc";
-                    LagerFileDialog.FileName = sLagerPath.ToString() + "\\default.nav.vlf";
+                    LagerFileDialog.FileName = sLagerPath + "\\default.nav.vlf";
                 }
                 else
                 {

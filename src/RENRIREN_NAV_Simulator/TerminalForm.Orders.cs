@@ -520,16 +520,16 @@ namespace RENRIREN_NAV_Simulator
             Dlg.textFzgNummer.Text = csFzgNummer;
             Dlg.tempFahrmotor.Value = ntempFahrmotor;
             Dlg.tempPumpenmotor.Value = ntempPumpenmotor;
-            Dlg.Betriebsstd.Value = (decimal)nBetriebsStd_I;
+            Dlg.Betriebsstd.Value = nBetriebsStd_I;
             decimal f = (decimal)nBetriebsStd_I / 10;
             Dlg.textBetriebsStd.Text = f.ToString("0#.0");
-            Dlg.Wartungsinterval.Value = (decimal)nWartungsInterval;
+            Dlg.Wartungsinterval.Value = nWartungsInterval;
             f = (decimal)nWartungsInterval / 10;
             Dlg.textWartungsIntervall.Text = f.ToString("0#.0");
-            Dlg.StdBisWartung.Value = (decimal)nStdBisWartung;
+            Dlg.StdBisWartung.Value = nStdBisWartung;
             f = (decimal)nStdBisWartung / 10;
             Dlg.textServiceStd.Text = f.ToString("0#.0");
-            Dlg.Ladezustand.Value = (decimal)nLadeZustand;
+            Dlg.Ladezustand.Value = nLadeZustand;
 
             // Set for as long as the modal dialog is open, and cleared again whether the user
             // confirms or cancels.

@@ -72,10 +72,9 @@ namespace RENRIREN_NAV_Simulator
 				try
 				{
 					string sBDaten = string.Format("12b{0:D4}{1:D3}",nBetriebsStd,nLadeZustand);
-					char[] InBuffer = sBDaten.ToCharArray();
 					// The CAN path sends the same text without framing characters through an SDO
 					// segment write.
-					SdoClient.WriteSegment(SdoIndex, 0, InBuffer);
+					SdoClient.WriteSegment(SdoIndex, 0, sBDaten.ToCharArray());
 					SetText(sBDaten, true);
 					goodBox.Visible = true;
 					badBox.Visible = false;
@@ -199,8 +198,7 @@ namespace RENRIREN_NAV_Simulator
 					int len = aktiveStatus.Length + 4;
 					string strLen = string.Format("{0:D2}", len);
 					string sText = strLen + aktiveStatus;
-					char[] InBuffer = sText.ToCharArray();
-					SdoClient.WriteSegment(SdoIndex, 0, InBuffer);
+					SdoClient.WriteSegment(SdoIndex, 0, sText.ToCharArray());
 					SetText(sText, true);
 					goodBox.Visible = true;
 					badBox.Visible = false;
@@ -635,7 +633,7 @@ namespace RENRIREN_NAV_Simulator
 					SaeulenNr = 1;
 					// With slot numbering, the column is not checked against a list. Its text must
 					// start with '*'.
-					if(textSollSaule.Text.ToString().IndexOf("*") != 0)
+					if(textSollSaule.Text.IndexOf("*") != 0)
 					{
 						return(3);
 					}
@@ -1062,8 +1060,7 @@ namespace RENRIREN_NAV_Simulator
 					int len = aktivePosition.Length + 4;
 					string strLen = string.Format("{0:D2}", len);
 					string sText = strLen + aktivePosition;
-					char[] InBuffer = sText.ToCharArray();
-					SdoClient.WriteSegment(SdoIndex, 0, InBuffer);
+					SdoClient.WriteSegment(SdoIndex, 0, sText.ToCharArray());
 					SetText(sText, true);
 					goodBox.Visible = true;
 					badBox.Visible = false;

@@ -394,7 +394,7 @@ namespace RENRIREN_NAV_Simulator
                 string itemText = ((ColorComboBox)sender).Items[e.Index].ToString();
 
                 // determine the forecolor based   
-                Brush myBrush = new SolidBrush(Color.Red);
+                Brush myBrush;
                 // This colour depends on the current selection, not on the item being drawn, so
                 // all items share one colour.
                 if (((ColorComboBox)sender).SelectedIndex != ((ColorComboBox)sender).DefaultIndex)
@@ -406,7 +406,7 @@ namespace RENRIREN_NAV_Simulator
                     myBrush = Brushes.Black;
                 }
                 //Set the forecolor of the combobox item     
-                e.Graphics.DrawString(itemText, ((ColorComboBox)sender).Font, myBrush, (float)e.Bounds.X, (float)e.Bounds.Y);
+                e.Graphics.DrawString(itemText, ((ColorComboBox)sender).Font, myBrush, e.Bounds.X, e.Bounds.Y);
             }
             catch 
             { }
@@ -426,7 +426,7 @@ namespace RENRIREN_NAV_Simulator
             }
             for (int i = 0; i < cntrl.Count; i++)
             {
-                Control thisControl = (Control)cntrl[i];
+                Control thisControl = cntrl[i];
                 // Menu items are not in Controls, so the menu strip's items are walked separately
                 // here.
                 if (thisControl.Equals(myMainMenuStrip))
@@ -701,8 +701,7 @@ namespace RENRIREN_NAV_Simulator
                 else if ((text != null) && (text[0] != 0))
                 {
 
-                    DateTimePicker dt = new DateTimePicker();
-                    dt.Value = DateTime.Now;
+                    DateTime dt = DateTime.Now;
 
                     int p;
                     byte ch;
@@ -780,7 +779,6 @@ namespace RENRIREN_NAV_Simulator
                             pos = 0;
                         }
                         loi = ProtokollDatei.Length - pos;
-                        ProtokollDatei.Substring(pos,loi);
                         if(4 < loi)
                         {
 
@@ -794,11 +792,11 @@ namespace RENRIREN_NAV_Simulator
                             {
                                 // "HH" is the 24-hour clock, so morning and afternoon times differ
                                 // in the log.
-                                sw.WriteLine(dt.Value.ToString("HH:mm:ss.ff") + ":  Truck:    " + text);
+                                sw.WriteLine(dt.ToString("HH:mm:ss.ff") + ":  Truck:    " + text);
                             }
                             else
                             {
-                                sw.WriteLine(dt.Value.ToString("HH:mm:ss.ff") + ":  Terminal:      " + text);
+                                sw.WriteLine(dt.ToString("HH:mm:ss.ff") + ":  Terminal:      " + text);
                             }
                             sw.Close();
                         }

@@ -998,22 +998,19 @@ namespace RENRIREN_NAV_Simulator
 		public bool Platznummerierung(int b, int z)
 		{
 			int result = this.GetArrayValue(this.ZeilenTyp[b], z) & 0x01;
-			bool erg = (result > 0);
-			return erg;
+			return (result > 0);
 		}
 
 		public bool UebergabeHinten(int b, int z)
 		{
 			int result = this.GetArrayValue(this.ZeilenTyp[b], z) & 0x04;
-			bool erg = (result > 0);
-			return erg;
+			return (result > 0);
 		}
 
 		public bool MitRegalvorzone(int b, int z)
 		{
 			// Any value above 0 at key 0 of the row's ZEILEN list counts as a front zone.
-			bool erg = (this.GetArrayValue(this.ZEILEN[this.GetArrayValue(this.BEREICH[b], z)], 0) > 0);
-			return erg;
+			return (this.GetArrayValue(this.ZEILEN[this.GetArrayValue(this.BEREICH[b], z)], 0) > 0);
 		}
 
 		public int GetNummernKreis(ArrayList arr, int j)

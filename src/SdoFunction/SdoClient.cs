@@ -204,9 +204,7 @@ namespace SdoFunction
                                 //Evaluate count of empty bytes in segment
                                 if ((WriteCnt - WriteIdx) <= 7)
                                 {
-                                    byte hly;
-                                    hly = (byte)(((7 - (WriteCnt - WriteIdx)) * 2) + 1);
-                                    WriteStatus |= hly;
+                                    WriteStatus |= (byte)(((7 - (WriteCnt - WriteIdx)) * 2) + 1);
                                 }
                                 Write(WriteStatus, OutBuffer[WriteIdx], OutBuffer[WriteIdx + 1], OutBuffer[WriteIdx + 2], OutBuffer[WriteIdx + 3], OutBuffer[WriteIdx + 4], OutBuffer[WriteIdx + 5], OutBuffer[WriteIdx + 6]);
                                 if ((WriteStatus & 0x10) > 0)

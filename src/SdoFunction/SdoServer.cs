@@ -106,7 +106,7 @@ namespace SdoFunction
                         else if (msg.Data[0] == 0x2F)
                         {
                             //Write Byte to Server
-                            SdoType WrSdo = new SdoType(msg.Data[1] + msg.Data[2] * 0x100, msg.Data[3], (int)msg.Data[4],SdoDataType.BYTE1);
+                            SdoType WrSdo = new SdoType(msg.Data[1] + msg.Data[2] * 0x100, msg.Data[3], msg.Data[4],SdoDataType.BYTE1);
                             if (SdoDataRecv != null)
                             {
                                 this.SdoDataRecv(SDOStatus.SDO_WRITE, WrSdo);
