@@ -22,7 +22,7 @@ namespace CanApi2Function
         private Thread myThread;
         private int SendCnt;
         private int RecvCnt;
-        private int CanSendCnt;
+        private int DeliveredCnt;
 
         public bool Connected =>
             this.connected;
@@ -75,7 +75,7 @@ namespace CanApi2Function
                         // Runs on the receive thread, not the UI thread, so a handler that touches
                         // controls must marshal the call.
                         this.CanDataRx(this.RxMsg);
-                        CanSendCnt++;
+                        DeliveredCnt++;
                     }
                 }
                 else
@@ -164,21 +164,21 @@ namespace CanApi2Function
             // Indexed by net handle, so handles 0..32 fill at most 33 slots and every other entry
             // stays null. Callers must skip null entries.
             string[] netnames = new string[100];
-            StringBuilder temp = new StringBuilder(41);
+            StringBuilder name = new StringBuilder(41);
             try
             {
-                UInt32 la;
+                UInt32 Result;
                 // A net counts as present only when its hardware query succeeds; only then is its
                 // name read into the 41-character buffer.
                 for (int i = 0; i <= CanApi2.MAX_HCANNET; i++)
                 {
-                     la = CanApi2.GetNetParam((byte)i, CanApi2.PARAM_NETHW, out HW, 0);
-                     if (la == CanApi2.ERR_OK)
+                     Result = CanApi2.GetNetParam((byte)i, CanApi2.PARAM_NETHW, out HW, 0);
+                     if (Result == CanApi2.ERR_OK)
                      {
-                         la = CanApi2.GetNetParam((byte)i, CanApi2.PARAM_NAME, temp, 41);
-                         if (la == CanApi2.ERR_OK)
+                         Result = CanApi2.GetNetParam((byte)i, CanApi2.PARAM_NAME, name, 41);
+                         if (Result == CanApi2.ERR_OK)
                          {
-                             netnames[i] = temp.ToString();
+                             netnames[i] = name.ToString();
                          }
                      }
                 }
@@ -247,9 +247,9 @@ namespace CanApi2Function
         public UInt32 canRead(ref CanApi2.TCANMsg myMsg)
         {
             CanApi2.TCANTimestamp TS = new CanApi2.TCANTimestamp();
-            byte Msgs;
+            byte hNet;
 
-            UInt32 Result = CanApi2.Read(m_hClient, out myMsg, out Msgs, out TS);
+            UInt32 Result = CanApi2.Read(m_hClient, out myMsg, out hNet, out TS);
             if (Result == CanApi2.ERR_OK)
             {
                 RecvCnt++;

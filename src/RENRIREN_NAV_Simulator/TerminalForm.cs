@@ -180,8 +180,8 @@ namespace RENRIREN_NAV_Simulator
         /// </summary>
         public TerminalForm()
         {
-            Microsoft.Win32.RegistryKey LR1;
-            Microsoft.Win32.RegistryKey LR2;
+            Microsoft.Win32.RegistryKey localMachine;
+            Microsoft.Win32.RegistryKey pcanUsbKey;
             string[] canNets;
             int i;
 
@@ -211,16 +211,16 @@ namespace RENRIREN_NAV_Simulator
             // still finds the driver's service key.
             if (Environment.Is64BitOperatingSystem)
             {
-                LR1 = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64);
+                localMachine = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64);
             }
             else
             {
-                LR1 = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32);
+                localMachine = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32);
             }
             // The PCAN_USB service key only marks the driver as installed. Without it, no CAN
             // objects are created and RecieveBufferCAN stays null.
-            LR2 = LR1.OpenSubKey(@"System\CurrentControlSet\Services\PCAN_USB");
-            if (LR2 == null)
+            pcanUsbKey = localMachine.OpenSubKey(@"System\CurrentControlSet\Services\PCAN_USB");
+            if (pcanUsbKey == null)
             {
                 bPEAKfound = false;
             }
@@ -887,16 +887,16 @@ namespace RENRIREN_NAV_Simulator
                     // read and written from two handlers at the same time.
                     if (!bProtokollAktiv)
                     {
-                        string cOM_Data;
+                        string comData;
 
-                        cOM_Data = GetCommData();
-                        if (cOM_Data != null)
+                        comData = GetCommData();
+                        if (comData != null)
                         {
-                            if (0 < cOM_Data.Length)
+                            if (0 < comData.Length)
                             {
                                 RecieveBuffer.Resume();
-                                RecieveBuffer.AddRecievedData(cOM_Data);
-                                SetText(cOM_Data, false);
+                                RecieveBuffer.AddRecievedData(comData);
+                                SetText(comData, false);
                             }
                             else
                             {
