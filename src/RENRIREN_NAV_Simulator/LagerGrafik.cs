@@ -77,16 +77,16 @@ namespace RENRIREN_NAV_Simulator
 		#endregion
 		public event EventHandler SendTeleData  // to sent from LagerGrafik the current fach data
 		{
-			// Subscribers are stored in k, the same delegate the constructors set from ev. Both
-			// receive clicks and menu commands.
-			add { k += value; }
-			remove { k -= value; }
+			// Subscribers are stored in SendTeleDataHandler, the same delegate the constructors set
+			// from ev. Both receive clicks and menu commands.
+			add { SendTeleDataHandler += value; }
+			remove { SendTeleDataHandler -= value; }
 		}
 
 		private System.Windows.Forms.Label FachDatenLabel;
 		private System.Collections.ArrayList FachList = new System.Collections.ArrayList();
 
-		private EventHandler k;
+		private EventHandler SendTeleDataHandler;
 
 		private int Bereich;	// aktueller Bereich
 		private int Zeile;	// aktuelle Zeile
@@ -136,7 +136,7 @@ namespace RENRIREN_NAV_Simulator
             // It changes how MouseMove and MouseClick pick a compartment.
             bIsTouchScreen = (NID_READY == (GetSystemMetrics(SM_DIGITIZER) & NID_READY));
 
-            k = ev;
+            SendTeleDataHandler = ev;
 			Bereich = b;
 			Zeile = z;
 			OhneSaeule = o;
@@ -181,7 +181,7 @@ namespace RENRIREN_NAV_Simulator
 
 			_loadImg = img;
 
-			k = ev;
+			SendTeleDataHandler = ev;
 			Bereich = b;
 			Zeile = z;
 			OhneSaeule = o;
@@ -253,7 +253,7 @@ namespace RENRIREN_NAV_Simulator
 			bMitUebergabeplatz = Whc.MitRegalvorzone( Bereich, Zeile );
 			bPlatznummerierung = Whc.Platznummerierung( Bereich, Zeile );
 
-			nZeilenbreite = Whc.GetZeilenbreite( Bereich, Zeile );
+			dZeilenbreite = Whc.GetZeilenbreite( Bereich, Zeile );
 			dZeilenhoehe = Whc.GetZeilenHoehe( Bereich, Zeile );
 			// herausfinden, ob es eine grössere Sonderebene gibt.
 			int nEnde = Whc.GetMaxFelder( Bereich, Zeile );
@@ -471,7 +471,7 @@ namespace RENRIREN_NAV_Simulator
 		{
             // A touch screen sends no hover moves before a tap, so the tapped compartment has to
             // be hit-tested here before it is reported.
-            if (bIsTouchScreen && (UpDatefachdaten(e.X, e.Y) == true))
+            if (bIsTouchScreen && (UpdateFachdaten(e.X, e.Y) == true))
             {
                 UpdateFachDatenLabel();
             }
@@ -486,7 +486,7 @@ namespace RENRIREN_NAV_Simulator
 				return; 
 			}
 			
-			if (k != null) 
+			if (SendTeleDataHandler != null) 
 			{
 				//// move rect of last position to sended		
 				rSended = rIst;
@@ -495,9 +495,9 @@ namespace RENRIREN_NAV_Simulator
 				// Call the event handler. Note the "this" parameter and 
 				// the event arguments.
 				// raise the event SendTeleData ( teledata ) in CommandMask
-				k(tData, new EventArgs());
+				SendTeleDataHandler(tData, new EventArgs());
 				Invalidate();
-			} // end if (k != null);
+			} // end if (SendTeleDataHandler != null);
 		}
 
 		private void LagerGrafik_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -522,7 +522,7 @@ namespace RENRIREN_NAV_Simulator
             // One scale factor serves both axes so the rack keeps its proportions; the smaller
             // factor wins. Example: client 1437 x 283 px, row 20000 x 12000 mm gives 1427/20000 =
             // 0.071 and 243/12000 = 0.020, so nF = 0.020.
-            xFak = (Size.Width - 10) / nZeilenbreite;
+            xFak = (Size.Width - 10) / dZeilenbreite;
 			yFak = (Size.Height - 40) / dZeilenhoehe;
 			
 			if( xFak < yFak )
@@ -907,14 +907,14 @@ namespace RENRIREN_NAV_Simulator
                 nFirst++;
                 return;
             }
-            if (UpDatefachdaten(e.X, e.Y) == true)
+            if (UpdateFachdaten(e.X, e.Y) == true)
             {
                 UpdateFachDatenLabel();
             }
             nFirst = 0;
 		}
 
-		private bool UpDatefachdaten( int x, int y)
+		private bool UpdateFachdaten( int x, int y)
 		{
 			for( int i = 0; i < FachList.Count; i++ )
 			{
@@ -965,7 +965,7 @@ namespace RENRIREN_NAV_Simulator
 			return false;
 		}
 
-		private double nZeilenbreite;
+		private double dZeilenbreite;
 		private double dZeilenhoehe;
 		private int nMaxSonderebene;
 
@@ -1008,25 +1008,25 @@ namespace RENRIREN_NAV_Simulator
 
 		private void Positions_Click(object sender, EventArgs e)
 		{
-			if (k != null) 
+			if (SendTeleDataHandler != null) 
 			{
 				// Create an instance of the CustomEventArgs class.
 				CustomEventArgs be = new CustomEventArgs("P");
 				// Raise the event. Note the "null" parameter because this 
 				// event is not raised from any specific control.
-				k(null, be);  // must be transferred to PopUpMenue
+				SendTeleDataHandler(null, be);  // must be transferred to PopUpMenue
 			}
 		}
 
 		private void Aktions_Click(object sender, EventArgs e)
 		{
-			if (k != null) 
+			if (SendTeleDataHandler != null) 
 			{
 				// Create an instance of the CustomEventArgs class.
 				CustomEventArgs be = new CustomEventArgs("A");
 				// Raise the event. Note the "null" parameter because this 
 				// event is not raised from any specific control.
-				k(null, be);  // must be transferred to PopUpMenue
+				SendTeleDataHandler(null, be);  // must be transferred to PopUpMenue
 			}
 		}
 

@@ -636,19 +636,19 @@ namespace RENRIREN_NAV_Simulator
         /// </summary>
         private bool CreateSollString(bool bMitSaule, string b, string z, string s, string p, string e)
         {
-            int nBereich;
+            int nIndex;
             string[] csBereich;
             int nBereichIndex;
             int nTyp;
-            int nSaeIndex;
-            int nSaeAnz;
+            int nZeileIndex;
+            int nSaeulenNr;
             int saeule;
             int nKreis = 0;
             int nZfID;
             int nZzID;
             try
             {
-                nBereich = 0;
+                nIndex = 0;
                 if (Whc == null)
                 {
                     return false;
@@ -681,9 +681,9 @@ namespace RENRIREN_NAV_Simulator
                 // The area's index in its symbol list becomes the area index for all later
                 // ZB/ZT/ZZ tables. A symbol listed twice always resolves to its first occurrence.
                 csBereich = ((string)Whc.SymbolList[Whc.BereichsNrKr - 1]).Split(',');
-                nBereich = Array.IndexOf(csBereich, b);
+                nIndex = Array.IndexOf(csBereich, b);
                 // The comparison is "<", so an index equal to MaxBereiche still counts as valid.
-                if (nBereich < 0 || Whc.MaxBereiche < nBereich)
+                if (nIndex < 0 || Whc.MaxBereiche < nIndex)
                 {
                     labelSBereich.ForeColor = Color.Red;
                     labelSZeile.ForeColor = Color.Red;
@@ -694,9 +694,8 @@ namespace RENRIREN_NAV_Simulator
                     csSollPosition = ";?;?;?;?;?;";
                     return false;
                 }
-                // nBereich is reused as the scratch index for every later lookup, so the area
-                // index is kept here before it gets overwritten.
-                nBereichIndex = nBereich;
+                // nIndex is reused for every later lookup, so the area index is kept here.
+                nBereichIndex = nIndex;
                 nTyp = Whc.ZB[nBereichIndex];
                 if (nTyp < 1 || nTyp > Whc.SymbolList.Count)
                 {
@@ -710,8 +709,8 @@ namespace RENRIREN_NAV_Simulator
                     return false;
                 }
                 string[] csZeile = ((string)Whc.SymbolList[nTyp - 1]).Split(',');
-                nBereich = Array.IndexOf(csZeile, z);
-                if (nBereich < 0 || Whc.MaxZeilen[nBereichIndex] < nBereich)
+                nIndex = Array.IndexOf(csZeile, z);
+                if (nIndex < 0 || Whc.MaxZeilen[nBereichIndex] < nIndex)
                 {
                     labelSBereich.ForeColor = Color.Green;
                     labelSZeile.ForeColor = Color.Red;
@@ -724,13 +723,13 @@ namespace RENRIREN_NAV_Simulator
                 }
                 // The row's index is used as the row argument for every later GetNummernKreis and
                 // GetMaxFelder call.
-                nSaeIndex = nBereich;
-                // With no column given, nSaeAnz stays 1 and is used as the column for the level
-                // lookup.
-                nSaeAnz = 1;
+                nZeileIndex = nIndex;
+                // With no column given, nSaeulenNr stays 1 and is used as the column for the
+                // level lookup.
+                nSaeulenNr = 1;
                 if (bMitSaule)
                 {
-                    nKreis = Whc.GetNummernKreis(Whc.ZT[nBereichIndex], nSaeIndex);
+                    nKreis = Whc.GetNummernKreis(Whc.ZT[nBereichIndex], nZeileIndex);
                     if (nKreis < 1 || nKreis > Whc.SymbolList.Count)
                     {
                         labelSBereich.ForeColor = Color.Green;
@@ -743,8 +742,8 @@ namespace RENRIREN_NAV_Simulator
                         return false;
                     }
                     string[] csSaeule = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
-                    nBereich = Array.IndexOf(csSaeule, s);
-                    if (nBereich < 0 || Whc.GetMaxFelder(nBereichIndex, nSaeIndex) < nBereich)
+                    nIndex = Array.IndexOf(csSaeule, s);
+                    if (nIndex < 0 || Whc.GetMaxFelder(nBereichIndex, nZeileIndex) < nIndex)
                     {
                         labelSBereich.ForeColor = Color.Green;
                         labelSZeile.ForeColor = Color.Green;
@@ -757,49 +756,48 @@ namespace RENRIREN_NAV_Simulator
                     }
                     csSollPosition = ";" + b + ";" + z + ";" + s + ";";
                     // The column's symbol index is taken as the column number for ZF lookups.
-                    nSaeAnz = nBereich;
+                    nSaeulenNr = nIndex;
                 }
                 else
                 {
                     csSollPosition = ";" + b + ";" + z + ";*;";
                 }
                 // The place is tried in three sources in turn: the rack front zone (column 0), the
-                // regular column, and the rear transfer place. The first match sets bRegVort.
+                // regular column, and the rear transfer place. The first match sets
+                // bPlatzGefunden.
                 int nZielpos = -1;
                 int nCount = 0;
-                bool bRegVort = false;
+                bool bPlatzGefunden = false;
                 // The front-zone place is looked up in column 0 of the row. If it matches, nCount
                 // becomes the front-zone place index.
-                if (Whc.MitRegalvorzone(nBereichIndex, nSaeIndex))
+                if (Whc.MitRegalvorzone(nBereichIndex, nZeileIndex))
                 {
-                    nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                    nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nZeileIndex);
                     nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], 0);
                     nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 0);
                     // This has no range check on nKreis. A value of 0 or one above Count throws
                     // and ends in the catch, which marks every field red.
                     string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
-                    nBereich =  Array.IndexOf(csEbene, p);
-                    if (nBereich > -1)
+                    nIndex =  Array.IndexOf(csEbene, p);
+                    if (nIndex > -1)
                     {
                         csSollPosition += p;
-                        nCount = nBereich;
-                        bRegVort = true;
+                        nCount = nIndex;
+                        bPlatzGefunden = true;
                     }
 
                 }
-                // bRegVort here only means "place already found". It no longer refers to the front
-                // zone.
-                if (!bRegVort)
+                if (!bPlatzGefunden)
                 {
                     if (bMitSaule)
                     {
-                        nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
-                        nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeAnz);
+                        nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nZeileIndex);
+                        nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeulenNr);
                         nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 0);
                     }
                     else
                     {
-                        nKreis = Whc.GetNummernKreis(Whc.ZT[nBereichIndex], nSaeIndex);
+                        nKreis = Whc.GetNummernKreis(Whc.ZT[nBereichIndex], nZeileIndex);
                     }
                     if (nKreis < 1 || nKreis > Whc.SymbolList.Count)
                     {
@@ -813,49 +811,49 @@ namespace RENRIREN_NAV_Simulator
                         return false;
                     }
                     string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
-                    nBereich = Array.IndexOf(csEbene, p);
-                    if (nBereich > -1)
+                    nIndex = Array.IndexOf(csEbene, p);
+                    if (nIndex > -1)
                     {
                         csSollPosition += p;
-                        nCount = nBereich;
-                        bRegVort = true;
+                        nCount = nIndex;
+                        bPlatzGefunden = true;
                     }
                 }
                 // This only applies without an explicit column: a place that is not found normally
                 // may be the rear transfer place in the last column.
-                if (!bRegVort && !bMitSaule && Whc.UebergabeHinten(nBereichIndex, nSaeIndex))
+                if (!bPlatzGefunden && !bMitSaule && Whc.UebergabeHinten(nBereichIndex, nZeileIndex))
                 {
                     // Example: GetMaxFelder = 12 with a front zone gives nZielpos = 11, because
                     // column 0 is taken by the front zone.
-                    nZielpos = Whc.GetMaxFelder(nBereichIndex, nSaeIndex);
-                    if (Whc.MitRegalvorzone(nBereichIndex, nSaeIndex))
+                    nZielpos = Whc.GetMaxFelder(nBereichIndex, nZeileIndex);
+                    if (Whc.MitRegalvorzone(nBereichIndex, nZeileIndex))
                     {
                         nZielpos--;
                     }
-                    nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                    nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nZeileIndex);
                     nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nZielpos);
                     // The rear column is only searched when it uses a different number range from
                     // the one already tried, so the same list is not checked twice.
                     if (nKreis != Whc.GetNummernKreis(Whc.FT[nZfID], 0))
                     {
                         string[] csEbene = ((string)Whc.SymbolList[Whc.GetNummernKreis(Whc.FT[nZfID], 0) - 1]).Split(',');
-                        nBereich = Array.IndexOf(csEbene, p);
-                        if (nBereich > -1)
+                        nIndex = Array.IndexOf(csEbene, p);
+                        if (nIndex > -1)
                         {
                             csSollPosition += p;
-                            nSaeAnz = nZielpos;
+                            nSaeulenNr = nZielpos;
                             // nCount is placed just past the last regular compartment. Example: 40
                             // compartments plus a front zone gives 41.
-                            nCount = Whc.GetAnzGesamtFaecher(nBereichIndex, nSaeIndex);
-                            if (Whc.MitRegalvorzone(nBereichIndex, nSaeIndex))
+                            nCount = Whc.GetAnzGesamtFaecher(nBereichIndex, nZeileIndex);
+                            if (Whc.MitRegalvorzone(nBereichIndex, nZeileIndex))
                             {
                                 nCount++;
                             }
-                            bRegVort = true;
+                            bPlatzGefunden = true;
                         }
                     }
                 }
-                if (!bRegVort)
+                if (!bPlatzGefunden)
                 {
                     labelSBereich.ForeColor = Color.Green;
                     labelSZeile.ForeColor = Color.Green;
@@ -869,7 +867,7 @@ namespace RENRIREN_NAV_Simulator
                 // The level is resolved first through nCount, which is the place index in the
                 // place-numbered case. If that fails, it is resolved again through the real
                 // column.
-                nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nSaeIndex);
+                nZzID = Whc.GetNummernKreis(Whc.ZZ[nBereichIndex], nZeileIndex);
                 nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nCount);
                 // Argument 1 selects the level number range of the compartment type, while 0 is
                 // used for places.
@@ -877,8 +875,8 @@ namespace RENRIREN_NAV_Simulator
                 if (nKreis > 0 && nKreis <= Whc.SymbolList.Count)
                 {
                     string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
-                    nBereich = Array.IndexOf(csEbene, e);
-                    if (nBereich > -1)
+                    nIndex = Array.IndexOf(csEbene, e);
+                    if (nIndex > -1)
                     {
                         labelSBereich.ForeColor = Color.Green;
                         labelSZeile.ForeColor = Color.Green;
@@ -889,24 +887,24 @@ namespace RENRIREN_NAV_Simulator
                         return true;
                     }
                 }
-                // Second attempt: with a column, use nSaeAnz. Without one, map the place index to
-                // its column through GetSaeule.
+                // Second attempt: with a column, use nSaeulenNr. Without one, map the place index
+                // to its column through GetSaeule.
                 if (bMitSaule)
                 {
-                    nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeAnz);
+                    nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeulenNr);
                     nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
                 }
                 else
                 {
-                    saeule = Whc.GetSaeule(nBereichIndex, nSaeIndex, nCount);
+                    saeule = Whc.GetSaeule(nBereichIndex, nZeileIndex, nCount);
                     nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], saeule);
                     nKreis = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
                 }
                 if (nKreis > 0 && nKreis <= Whc.SymbolList.Count)
                 {
                     string[] csEbene = ((string)Whc.SymbolList[nKreis - 1]).Split(',');
-                    nBereich = Array.IndexOf(csEbene, e);
-                    if (nBereich > -1)
+                    nIndex = Array.IndexOf(csEbene, e);
+                    if (nIndex > -1)
                     {
                         labelSBereich.ForeColor = Color.Green;
                         labelSZeile.ForeColor = Color.Green;
@@ -1013,39 +1011,39 @@ namespace RENRIREN_NAV_Simulator
                         return;
                     }
                     bPlatznummerierung = Whc.Platznummerierung(SollBereich, SollZeile);
-                    int nSaeIndex = 0;
-                    int nSaeAnz;
-                    int nKreis = Whc.GetNummernKreis(Whc.ZZ[SollBereich], SollZeile);
+                    int nZfID = 0;
+                    int nSaeulenNr;
+                    int nZzID = Whc.GetNummernKreis(Whc.ZZ[SollBereich], SollZeile);
                     int nKr;
                     // The transfer place always resolves through column 0, and GetAnzEbenen is
                     // asked with column 0.
                     if (bUebergabeSelected)
                     {
-                        nSaeAnz = 0;
-                        nSaeIndex = Whc.GetNummernKreis(Whc.ZF[nKreis], 0);
-                        nKr = Whc.GetNummernKreis(Whc.FT[nSaeIndex], 1);
+                        nSaeulenNr = 0;
+                        nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], 0);
+                        nKr = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
                     }
                     else
                     {
 
                         if (!bPlatznummerierung)
                         {
-                            nSaeIndex = Whc.GetNummernKreis(Whc.ZF[nKreis], SollSaeule);
-                            nSaeAnz = SollSaeule;
-                            nKr = Whc.GetNummernKreis(Whc.FT[nSaeIndex], 1);
+                            nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], SollSaeule);
+                            nSaeulenNr = SollSaeule;
+                            nKr = Whc.GetNummernKreis(Whc.FT[nZfID], 1);
                         }
                         else
                         {
                             // With place numbering the column comes from the place number
                             // SollFach.
-                            nSaeAnz = Whc.GetSaeule(SollBereich, SollZeile, SollFach);
-                            nSaeIndex = Whc.GetNummernKreis(Whc.ZF[nKreis], nSaeAnz);
-                            nKr = Whc.GetNummernKreis(Whc.FT[nSaeIndex], 1); // Ebene
+                            nSaeulenNr = Whc.GetSaeule(SollBereich, SollZeile, SollFach);
+                            nZfID = Whc.GetNummernKreis(Whc.ZF[nZzID], nSaeulenNr);
+                            nKr = Whc.GetNummernKreis(Whc.FT[nZfID], 1); // Ebene
                         }
                     }
                     if (nKr > 0)
                     {
-                        int anzEbenen = Whc.GetAnzEbenen(SollBereich, SollZeile, nSaeAnz);
+                        int anzEbenen = Whc.GetAnzEbenen(SollBereich, SollZeile, nSaeulenNr);
                         // Ranges above 50 are predefined lists built by UpdateComboDefault, and
                         // there the anzEbenen limit does not apply.
                         if (nKr > 50)
@@ -1064,9 +1062,8 @@ namespace RENRIREN_NAV_Simulator
                                     EbeneBox.Items.Add(csEbene[j]);
                                 }
                             }
-                            // nSaeIndex holds the compartment id at this point, not a column
-                            // index, so HoehenTyp is indexed by compartment.
-                            int nEbIndex = Whc.HoehenTyp[nSaeIndex];
+                            // HoehenTyp is indexed by the compartment id nZfID, not by a column.
+                            int nEbIndex = Whc.HoehenTyp[nZfID];
                             if (Whc.bSonderebene[nEbIndex])
                             {
                                 if (EbeneBox.FindStringExact(csEbene[0]) == -1)

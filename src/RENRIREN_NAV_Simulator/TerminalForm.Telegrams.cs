@@ -544,8 +544,8 @@ namespace RENRIREN_NAV_Simulator
 						return(-1);
 					}
 				}
-				int l;
 				int BereichNr;
+				int ZeilenKr;
 				int Nr;
 				chkList = new ArrayList();
 				string [] sym;
@@ -578,32 +578,32 @@ namespace RENRIREN_NAV_Simulator
 				{
 					return(1);
 				}
-				// l is the 1-based area number used to index the Whc tables from here on.
-				l = valBereich + 1;
+				// BereichNr is the 1-based area number used to index the Whc tables from here on.
+				BereichNr = valBereich + 1;
 				chkList.Clear();
-				BereichNr = Whc.ZB[l];
+				ZeilenKr = Whc.ZB[BereichNr];
 				// Number circles must lie in 1 to 50 and within SymbolList. Otherwise the lookup
 				// at index Nr-1 would fail.
-				if((BereichNr <= 0) || (BereichNr > 50) || (BereichNr > Whc.SymbolList.Count))
+				if((ZeilenKr <= 0) || (ZeilenKr > 50) || (ZeilenKr > Whc.SymbolList.Count))
 				{
 					return(-1);
 				}
-				sym = ((string)Whc.SymbolList[BereichNr-1]).Split(',');
-				if(Whc.MaxZeilen[l] >= sym.Length)
+				sym = ((string)Whc.SymbolList[ZeilenKr-1]).Split(',');
+				if(Whc.MaxZeilen[BereichNr] >= sym.Length)
 				{
 					return(-1);
 				}
-				for(Anzfields=1;Anzfields<=Whc.MaxZeilen[l];Anzfields++)
+				for(Anzfields=1;Anzfields<=Whc.MaxZeilen[BereichNr];Anzfields++)
 				{
 					// A virtual aisle adds a placeholder so list positions stay aligned with aisle
-					// numbers. This is why Feld = index + 1 holds.
-					if(true == Whc.bVirtuelleZeile[l-1,Anzfields-1])
+					// numbers. This is why ZeileNr = index + 1 holds.
+					if(true == Whc.bVirtuelleZeile[BereichNr-1,Anzfields-1])
 					{
 						chkList.Add("- - - - -");
 					}
 					else
 					{
-						if(Anzfields <= Whc.MaxZeilen[l])
+						if(Anzfields <= Whc.MaxZeilen[BereichNr])
 						{
 							chkList.Add(sym[Anzfields]);
 						}
@@ -615,18 +615,18 @@ namespace RENRIREN_NAV_Simulator
 				{
 					return(2);
 				}
-				int Feld = valZeile + 1;
+				int ZeileNr = valZeile + 1;
 				chkList.Clear();
-				bool bPlatzNummerieren = Whc.Platznummerierung(l,Feld);
-				bool bMitRegalVorzone = Whc.MitRegalvorzone(l,Feld);
+				bool bPlatzNummerieren = Whc.Platznummerierung(BereichNr,ZeileNr);
+				bool bMitRegalVorzone = Whc.MitRegalvorzone(BereichNr,ZeileNr);
 				bool bUebergabeHinten = false;
-				Nr = Whc.GetNummernKreis(Whc.ZT[l],Feld);
+				Nr = Whc.GetNummernKreis(Whc.ZT[BereichNr],ZeileNr);
 				if((Nr <= 0) || (Nr > 50) || (Nr > Whc.SymbolList.Count))
 				{
 					return(-1);
 				}
 				sym = ((string)Whc.SymbolList[Nr-1]).Split(',');
-				int MaxFld = Whc.GetMaxFelder(l,Feld);
+				int MaxFld = Whc.GetMaxFelder(BereichNr,ZeileNr);
 				int SaeulenNr;
 				if(true == bPlatzNummerieren)
 				{
@@ -681,28 +681,28 @@ namespace RENRIREN_NAV_Simulator
 						SaeulenNr = valSaule + 1;
 					}
 				}
-				int FachBereich;
+				int ZfTyp;
 				int FachKr;
 				int MaxAnzFach;
 				int AnzVorzone = 0;
-				FachBereich = 0;
+				ZfTyp = 0;
 				chkList.Clear();
 				FachKr = 0;
 				if(false == bPlatzNummerieren)
 				{
 					//es soll zunächst der "echte Fachkreis" ermittelt werden
-					FachBereich = Whc.GetNummernKreis(Whc.ZZ[l],Feld);
-					FachKr =  Whc.GetNummernKreis(Whc.ZF[FachBereich],SaeulenNr);
+					ZfTyp = Whc.GetNummernKreis(Whc.ZZ[BereichNr],ZeileNr);
+					FachKr =  Whc.GetNummernKreis(Whc.ZF[ZfTyp],SaeulenNr);
 					Nr = Whc.GetNummernKreis(Whc.FT[FachKr],0);
 				}
 				else
 				{
 					if(true == bMitRegalVorzone)
 					{
-						FachBereich = Whc.GetNummernKreis(Whc.ZZ[l],Feld);
-						FachKr = Whc.GetNummernKreis(Whc.ZF[FachBereich],0);
+						ZfTyp = Whc.GetNummernKreis(Whc.ZZ[BereichNr],ZeileNr);
+						FachKr = Whc.GetNummernKreis(Whc.ZF[ZfTyp],0);
 						sym = ((string)Whc.SymbolList[Whc.GetNummernKreis(Whc.FT[FachKr],0)-1]).Split(',');
-						MaxAnzFach = Whc.GetAnzFaecher(l,Feld,0);
+						MaxAnzFach = Whc.GetAnzFaecher(BereichNr,ZeileNr,0);
 						// Front-zone slots are listed first. AnzVorzone counts them so the slot
 						// index can be shifted later.
 						for(int a1=1;a1<sym.Length;a1++)
@@ -718,7 +718,7 @@ namespace RENRIREN_NAV_Simulator
 							}
 						}
 					}
-					Nr = Whc.GetNummernKreis(Whc.ZT[l],Feld);
+					Nr = Whc.GetNummernKreis(Whc.ZT[BereichNr],ZeileNr);
 				}
 				if((Nr <= 0) || (Nr > 50) || (Nr > Whc.SymbolList.Count))
 				{
@@ -728,12 +728,12 @@ namespace RENRIREN_NAV_Simulator
 				int valPlatz;
 				if(true == bUebergabeHinten)
 				{
-					FachBereich = Whc.GetNummernKreis(Whc.ZZ[l],Feld);
-					FachKr = Whc.GetNummernKreis(Whc.ZF[FachBereich],0);
+					ZfTyp = Whc.GetNummernKreis(Whc.ZZ[BereichNr],ZeileNr);
+					FachKr = Whc.GetNummernKreis(Whc.ZF[ZfTyp],0);
 					if(FachKr != 0)
 					{
 						sym = ((string)Whc.SymbolList[Whc.GetNummernKreis(Whc.FT[FachKr],0)-1]).Split(',');
-						MaxAnzFach = Whc.GetAnzFaecher(l,Feld,0);
+						MaxAnzFach = Whc.GetAnzFaecher(BereichNr,ZeileNr,0);
 						for(int a1=1;a1<sym.Length;a1++)
 						{
 							if(a1 <= MaxAnzFach)
@@ -767,11 +767,11 @@ namespace RENRIREN_NAV_Simulator
 					sym = ((string)Whc.SymbolList[Nr-1]).Split(',');
 					if(true == bPlatzNummerieren)
 					{
-						MaxAnzFach = Whc.GetAnzGesamtFaecher(l,Feld);
+						MaxAnzFach = Whc.GetAnzGesamtFaecher(BereichNr,ZeileNr);
 					}
 					else
 					{
-						MaxAnzFach = Whc.GetAnzFaecher(l,Feld,SaeulenNr);
+						MaxAnzFach = Whc.GetAnzFaecher(BereichNr,ZeileNr,SaeulenNr);
 					}
 					for(Anzfields=1;Anzfields<sym.Length;Anzfields++)
 					{
@@ -785,19 +785,19 @@ namespace RENRIREN_NAV_Simulator
 						}
 					}
 					//Sonderbehandlung für Übergabe am Ende einer Zeile
-					if((true == bPlatzNummerieren) && (true == Whc.UebergabeHinten(l,Feld)))
+					if((true == bPlatzNummerieren) && (true == Whc.UebergabeHinten(BereichNr,ZeileNr)))
 					{
-						int maxSaeule = Whc.GetMaxFelder(l,Feld);
+						int maxSaeule = Whc.GetMaxFelder(BereichNr,ZeileNr);
 						if(true == bMitRegalVorzone)
 						{
 							maxSaeule--;
 						}
-						FachBereich = Whc.GetNummernKreis(Whc.ZZ[l],Feld);
-						FachKr = Whc.GetNummernKreis(Whc.ZF[FachBereich],maxSaeule);
+						ZfTyp = Whc.GetNummernKreis(Whc.ZZ[BereichNr],ZeileNr);
+						FachKr = Whc.GetNummernKreis(Whc.ZF[ZfTyp],maxSaeule);
 						if(Nr != Whc.GetNummernKreis(Whc.FT[FachKr],0))
 						{
 							sym = ((string)Whc.SymbolList[Whc.GetNummernKreis(Whc.FT[FachKr],0)-1]).Split(',');
-							MaxAnzFach = Whc.GetAnzFaecher(l,Feld,maxSaeule);
+							MaxAnzFach = Whc.GetAnzFaecher(BereichNr,ZeileNr,maxSaeule);
 							for(Anzfields=1;Anzfields<sym.Length;Anzfields++)
 							{
 								if(Anzfields <= MaxAnzFach)
@@ -840,24 +840,24 @@ namespace RENRIREN_NAV_Simulator
 				}
 				chkList.Clear();
 				int AktSaeule = 0;
-				FachBereich = Whc.GetNummernKreis(Whc.ZZ[l],Feld);
+				ZfTyp = Whc.GetNummernKreis(Whc.ZZ[BereichNr],ZeileNr);
 				if(true == bUebergabeHinten)
 				{
-					FachKr = Whc.GetNummernKreis(Whc.ZF[FachBereich],0);
+					FachKr = Whc.GetNummernKreis(Whc.ZF[ZfTyp],0);
 					Nr = Whc.GetNummernKreis(Whc.FT[FachKr],1);
 				}
 				else
 				{
 					if(false == bPlatzNummerieren)
 					{
-						FachKr = Whc.GetNummernKreis(Whc.ZF[FachBereich],SaeulenNr);
+						FachKr = Whc.GetNummernKreis(Whc.ZF[ZfTyp],SaeulenNr);
 						Nr = Whc.GetNummernKreis(Whc.FT[FachKr],1);
 						AktSaeule = SaeulenNr;
 					}
 					else
 					{
-						AktSaeule = Whc.GetSaeule(l,Feld,PlatzNr);
-						FachKr = Whc.GetNummernKreis(Whc.ZF[FachBereich],AktSaeule);
+						AktSaeule = Whc.GetSaeule(BereichNr,ZeileNr,PlatzNr);
+						FachKr = Whc.GetNummernKreis(Whc.ZF[ZfTyp],AktSaeule);
 						Nr = Whc.GetNummernKreis(Whc.FT[FachKr],1);
 					}
 				}
@@ -865,7 +865,7 @@ namespace RENRIREN_NAV_Simulator
 				{
 					return(-1);
 				}
-				Anzfields = Whc.GetAnzEbenen(l,Feld,AktSaeule);
+				Anzfields = Whc.GetAnzEbenen(BereichNr,ZeileNr,AktSaeule);
 				sym = ((string)Whc.SymbolList[Nr-1]).Split(',');
 				// The loop starts at 0 and includes index Anzfields, so Anzfields + 1 level
 				// symbols are accepted. For example, 4 levels allow sym[0] to sym[4].

@@ -88,7 +88,7 @@ namespace RENRIREN_NAV_Simulator
 								if (value3[0].CompareTo("VALUE") == 0)
 								{
 									int val = int.Parse(value3[1]);
-									VlFData dat = new VlFData(adr, size, val);
+									VlfData dat = new VlfData(adr, size, val);
 									VlfList.Add(dat);
 									// The line after VALUE is read and dropped here, and the read
 									// at the loop end fetches the next header.
@@ -318,7 +318,7 @@ namespace RENRIREN_NAV_Simulator
 		{
 			// Sonstige
 			int adr = StartAdressVnap + 0x0C28;
-			VlFData data = GetVlfData(adr);
+			VlfData data = GetVlfData(adr);
 			string son = "";
 			while (data != null)
 			{
@@ -354,7 +354,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitZB()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressVnap + 2;
 
 			for (int zdx = 1; zdx <= 10; zdx++)
@@ -368,7 +368,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitZT()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressVnap + 0x0c;
 
 			for (int zdx = 1; zdx <= 10; zdx++)
@@ -395,7 +395,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitZZ()
 		{
-			VlFData data;
+			VlfData data;
 			// 0x03EA = 0x0C + 10 areas * 99 entries, so ZZ follows ZT directly, as ZF at 0x07C8
 			// follows ZZ.
 			int adr = StartAdressVnap + 0x03EA;
@@ -420,7 +420,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitZF()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressVnap + 0x07C8;
 			for (int zdx = 1; zdx <= 10; zdx++)
 			{
@@ -444,7 +444,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitFT()
 		{
-			VlFData data;
+			VlfData data;
 			// FT follows ZF's 10 * 100 entries. 20 types * 2 entries end at 0x07C8 + 1040 =
 			// 0x0BD8, where InitSymbolList's start table begins.
 			int adr = StartAdressVnap + 0x07C8 + (10 * 100);
@@ -469,7 +469,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitBEREICH()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x0618;
 			// .size is read directly, so a missing record at the block start throws into the
 			// constructor's catch.
@@ -542,7 +542,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitZEILEN()
 		{
-			VlFData data;
+			VlfData data;
 			// ZEILEN follows the 20 six-byte type records from 0x01B8: 0x01B8 + 120 = 0x0230.
 			int adr = StartAdressWhc + 0x0230;
 			int size = GetVlfData(adr).size; 
@@ -567,7 +567,7 @@ namespace RENRIREN_NAV_Simulator
 
 		private void InitFACH()
 		{
-			VlFData data;
+			VlfData data;
 			// 9 types of 21 entries each. Key 0 is the compartment count, keys 1 to 20 are the
 			// offsets read by GetOffset.
 			int adr = StartAdressWhc + 0x003E;
@@ -596,7 +596,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitOffsetTyp()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x01BA;
 			for (int zdx = 1; zdx <= 20; zdx++)
 			{
@@ -614,7 +614,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitHoehenTyp()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x01B9;
 			for (int zdx = 1; zdx <= 20; zdx++)
 			{
@@ -630,7 +630,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitBreitenTyp()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x01B8;
 			for (int zdx = 1; zdx <= 20; zdx++)
 			{
@@ -646,7 +646,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitSteherTyp()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x01BD;
 			for (int zdx = 1; zdx <= 20; zdx++)
 			{
@@ -662,7 +662,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitFELDBREITE()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x001A;
 			int size = GetVlfData(adr).size;
 			for (int zdx = 1; zdx <= 9; zdx++)
@@ -679,7 +679,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitSTEHERBREITE()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x002C;
 
 			int size = GetVlfData(adr).size;
@@ -697,7 +697,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitAUSSCHUB()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = StartAdressWhc + 0x0000;
 			int size = GetVlfData(adr).size;
 			for (int zdx = 1; zdx <= 9; zdx++)
@@ -714,7 +714,7 @@ namespace RENRIREN_NAV_Simulator
 		/// </summary>
 		private void InitHOEHEN()
 		{
-			VlFData data;
+			VlfData data;
 			int adr = this.StartAdressHoehen;
 			int size = GetVlfData(adr).size;
 			for (int zdx = 1; zdx <= 8; zdx++)
@@ -741,11 +741,11 @@ namespace RENRIREN_NAV_Simulator
 		/// <summary>
 		/// Linear search: the first record with the address wins, and null means there is none.
 		/// </summary>
-		private VlFData GetVlfData(int a)
+		private VlfData GetVlfData(int a)
 		{
 			for (int z = 0; z < VlfList.Count; z++)
 			{
-				VlFData dat = (VlFData)VlfList[z];
+				VlfData dat = (VlfData)VlfList[z];
 				if (dat.adress == a)
 					return dat;
 			}
@@ -1041,12 +1041,12 @@ namespace RENRIREN_NAV_Simulator
 	/// <summary>
 	/// The size is also the step to the next address in each block.
 	/// </summary>
-	public class VlFData
+	public class VlfData
 	{
 		public int adress;
 		public int size;
 		public int value;
-		public VlFData(int a, int s, int v)
+		public VlfData(int a, int s, int v)
 		{
 			this.adress = a;
 			this.size = s;
