@@ -104,7 +104,7 @@ namespace RENRIREN_NAV_Simulator
                     {
                         if (bVlfMisMatch)
                         {
-                            ShowFehlermeldung(190, 227, 0, 0, MessageBoxIcon.Warning); ;
+                            ShowFehlermeldung(190, 227, 0, 0, MessageBoxIcon.Warning);
                         }
                         goodBox.Visible = false;
                         badBox.Visible = true;
@@ -165,7 +165,7 @@ namespace RENRIREN_NAV_Simulator
                         ConnectBtn_Click(null, null);
                     }
                     MessageBox.Show(exc.Message);
-                    ShowFehlermeldung(202, 231, 0, 0, MessageBoxIcon.Warning); ;
+                    ShowFehlermeldung(202, 231, 0, 0, MessageBoxIcon.Warning);
                     bProtokollAktiv = false;
                     return;
                 }
@@ -192,7 +192,7 @@ namespace RENRIREN_NAV_Simulator
                     {
                         if (bVlfMisMatch)
                         {
-                            ShowFehlermeldung(190, 227, 0, 0, MessageBoxIcon.Warning); ;
+                            ShowFehlermeldung(190, 227, 0, 0, MessageBoxIcon.Warning);
                         }
                         badBox.Visible = true;
                         return;
@@ -222,7 +222,7 @@ namespace RENRIREN_NAV_Simulator
                     {
                         ConnectBtn_Click(null, null);
                     }
-                    ShowFehlermeldung(202, 236, 0, 0, MessageBoxIcon.Warning); ;
+                    ShowFehlermeldung(202, 236, 0, 0, MessageBoxIcon.Warning);
                     return;
                 }
                 return;
